@@ -1,0 +1,1 @@
+using UnityEngine;using System;using System.Collections;namespace Facebook{public class IOSFacebookLoader:FB.CompiledFacebookLoader{protected override IFacebook fb{get{return FBComponentFactory.GetComponent<IOSFacebook>(IfNotExist.AddNew);}}}}
