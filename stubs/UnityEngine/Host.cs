@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 
@@ -362,8 +363,19 @@ namespace UnityEngine
                 if (standIns && (t.Namespace == "UnityEngine" || t.GetCustomAttribute<KeepStaticsAttribute>() != null)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+                if (t.TypeInitializer != null) RunInitializer(t);
             }
+        }
+
+        // Reflection runs a static constructor only once, so it is called again through a small
+        // method that invokes it directly.
+        static void RunInitializer(Type t)
+        {
+            DynamicMethod m = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = m.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            m.Invoke(null, null);
         }
         #endregion
     }
