@@ -1,0 +1,9 @@
+// Stand-in for Facebook.IfNotExist of the Facebook SDK.
+namespace Facebook
+{
+    public enum IfNotExist
+    {
+        AddNew,
+        ReturnNull,
+    }
+}
