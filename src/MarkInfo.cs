@@ -7,6 +7,9 @@ public enum EExtraMarkType {
     none,
     bonus,
     wild,
+    scatter,
+    mark,
+    puzzle,
 };
 
 [Serializable]

@@ -1,8 +1,17 @@
+using System;
 using UnityEngine;
 
-public class GamePanelPuzzleHandler : MonoBehaviour {
+public class UIGamePanelHandler : MonoBehaviour {
+
+    public static UIGamePanelHandler instance;
+
+    /// <summary>
+    /// Raised with is_visible when a slide of the panel ends.
+    /// </summary>
+    public static event Action<bool> OnAndTweenPanel;
 
     public Transform panel;
+    public UIGamePanelItem[] items;
 
     bool is_visible = false;
     bool process = false;
@@ -10,6 +19,40 @@ public class GamePanelPuzzleHandler : MonoBehaviour {
     Vector3 hide_pos = new Vector3(740f, 0f, 0f);
     Vector3 vis_pos = new Vector3(540f, 0f, 0f);
     float hide_time = 0.2f;
+
+    void Awake() {
+        instance = this;
+        UISlotController.OnGameMarkFound += OnGameMarkFound;
+    }
+
+    void Start() {
+        for (int i = 0; i < items.Length; i++) {
+            items[i].Init(items[i].extraMark, this);
+        }
+    }
+
+    void OnDestroy() {
+        UISlotController.OnGameMarkFound -= OnGameMarkFound;
+    }
+
+    /// <summary>
+    /// The panel item that collects the mark type, or null when none does.
+    /// </summary>
+    public static UIGamePanelItem GetGamePanelByType(EExtraMarkType markType) {
+        foreach (UIGamePanelItem item in instance.items) {
+            if (item.extraMark == markType)
+                return item;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// A game mark that a panel item collects queues the window that flies it to the panel.
+    /// </summary>
+    void OnGameMarkFound(EExtraMarkType markType, int count) {
+        if (GetGamePanelByType(markType) != null)
+            WindowManager.add_window_to_show_list(EGameWindow.wnd_add_game_mark, UISlotController.instance.GetSpritesByType(markType), null);
+    }
 
     /// <summary>
     /// process blocks further clicks until the slide tween ends, so a quick double tap cannot start
@@ -34,5 +77,7 @@ public class GamePanelPuzzleHandler : MonoBehaviour {
 
     private void OnEndTween(UITweener sender) {
         process = false;
+        if (OnAndTweenPanel != null)
+            OnAndTweenPanel(is_visible);
     }
 }

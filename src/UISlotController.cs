@@ -372,6 +372,7 @@ public class UISlotController : MonoBehaviour
         // random bonus game.
         if (scatter_count >= 3)
         {
+            m_player.set_free_spins_count(m_player.get_free_spins_count() + GameData.free_spins_count(scatter_count));
 			WindowManager.add_window_to_show_list(EGameWindow.wnd_free_spin_animation, m_slot.GetSpinResult().GetMarksByType(EExtraMarkType.scatter, this), null);
 			if(AnimateScatterEvent != null)
 				AnimateScatterEvent();

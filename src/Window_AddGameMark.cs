@@ -9,7 +9,7 @@ public class Window_AddGameMark : WindowBase
 {
     private UISprite new_sprite;
     private EExtraMarkType markType;    
-    private UIGamePanelHandler game;
+    private UIGamePanelItem game;
     private List<UISprite> spriteList = new List<UISprite>();
     private Vector3 target_position = Vector3.zero;
     

@@ -11,7 +11,7 @@ public class Window_BuyCoins : WindowBase
 	public Transform wheelBonus;
 
     [SerializeField]
-    private BuyWindowLine[] lines;
+    private BuyGemsWindowLine[] lines;
 	
 	public override EGameWindow GetWindowType() { return EGameWindow.wnd_add_found; }
 	
@@ -47,10 +47,10 @@ public class Window_BuyCoins : WindowBase
 	private void OnShowWheelBonusFinished()
 	{
 	    // Inactive lines are included so every line animates its bonus.
-	    BuyWindowLine[] _buyLines = gridCosts.gameObject.GetComponentsInChildren<BuyWindowLine>(true);
+	    BuyGemsWindowLine[] _buyLines = gridCosts.gameObject.GetComponentsInChildren<BuyGemsWindowLine>(true);
         for( int i=0; i<_buyLines.Length; i++)
         {          
-            BuyWindowLine _buyLine = _buyLines[i].GetComponent<BuyWindowLine>();
+            BuyGemsWindowLine _buyLine = _buyLines[i].GetComponent<BuyGemsWindowLine>();
             _buyLine.AnimateBonus();
         }
 	}
@@ -59,7 +59,7 @@ public class Window_BuyCoins : WindowBase
 	{
         // Lines are deactivated as well as destroyed because Destroy takes effect only at the end
         // of the frame and the grid would still see them.
-        BuyWindowLine[] _buyLines = gridCosts.gameObject.GetComponentsInChildren<BuyWindowLine>(true);
+        BuyGemsWindowLine[] _buyLines = gridCosts.gameObject.GetComponentsInChildren<BuyGemsWindowLine>(true);
         for( int i=0; i<_buyLines.Length; i++)
         {
             _buyLines[i].gameObject.SetActiveRecursively(false);            
@@ -79,7 +79,7 @@ public class Window_BuyCoins : WindowBase
             // give negative numbers and break the order.
             item.name = "price_" + (20-count).ToString().PadLeft(2, '0');
             
-            BuyWindowLine _buyLine = item.GetComponent<BuyWindowLine>(); 
+            BuyGemsWindowLine _buyLine = item.GetComponent<BuyGemsWindowLine>(); 
             _buyLine.Init(price.Value, price.Key);
             count++;
         }
@@ -108,7 +108,7 @@ public class Window_BuyCoins : WindowBase
             item.transform.localPosition = Vector3.zero;
             item.name = "price_" + (20-count).ToString().PadLeft(2, '0');
         
-            BuyWindowLine _buyLine = item.GetComponent<BuyWindowLine> (); 
+            BuyGemsWindowLine _buyLine = item.GetComponent<BuyGemsWindowLine> (); 
             _buyLine.Init_WP8(price.Value, price.Key);
             count++;
         }

@@ -77,6 +77,8 @@ public class World : MonoBehaviour
     {
         player = new PlayerMobile();
         player.init(new System.EventHandler(this.OnPlayerInited));
+        if (use_facebook)
+            StartCoroutine(ChekFBInited());
         
         Player.onLevelUpdated += OnPlayerLevelUp;
     }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Kinds of resource ResourcesDownloader can load.
+/// </summary>
+public enum EResourceType {
+	atlas
+}

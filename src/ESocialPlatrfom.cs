@@ -1,0 +1,6 @@
+public enum ESocialPlatrfom
+{
+    none,
+    facebook,
+    ok,
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using OnePF;
+
+/// <summary>
+/// Asks for one page of the rating among the player's friends (the Facebook friends' ids are sent along).
+/// </summary>
+public class PacketGetFriendsRating : Packet {
+    private int page;
+
+    public PacketGetFriendsRating( int page ) {
+        this.page = page;
+    }
+
+    public override string method {
+        get { return "friends_rating"; }
+    }
+
+    public override void Fill( WWWForm form ) {
+        base.Fill( form );
+        form.AddField( "page", page );
+        if ( FacebookManager.me != null ) {
+            form.AddField( "friends", string.Join( ",", FacebookManager.me.friends.Keys ) );
+        }
+    }
+
+    public override object ParseAnswer( JSON json ) {
+        return new RatingData( json, true );
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The prizes on the sectors of the wheel of fortune.
+/// </summary>
+public enum WheelWin
+{
+    crystals,
+    treasury,
+    magic_box,
+    wild,
+    bonus,
+    scatter,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What the magic box of the wheel holds this time.
+/// </summary>
+public enum WheelWinExt
+{
+    none,
+    discount,
+    extra_pack,
+}
