@@ -3,6 +3,7 @@
 // closes each window that opens with its own button. Everything printed is read from the game.
 // Usage: dotnet run --project example [spins]
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 static class Program
@@ -41,11 +42,10 @@ static class Program
         Frames(1f);
         foreach (UIBaraban reel in UISlotController.instance.barabans)
         {
-            string symbols = string.Empty;
-            foreach (UIBarabanSprite sprite in reel.GetComponentsInChildren<UIBarabanSprite>())
-                if (Mathf.Abs(sprite.transform.localPosition.y) < reel.visible_size.y / 2f)
-                    symbols = sprite.spriteName + " " + symbols;
-            Console.WriteLine("  reel {0}: {1}", reel.id, symbols);
+            List<UIBarabanSprite> shown = new List<UIBarabanSprite>(reel.GetComponentsInChildren<UIBarabanSprite>());
+            shown.RemoveAll(s => Mathf.Abs(s.transform.localPosition.y) > reel.visible_size.y / 2f);
+            shown.Sort((a, b) => b.transform.localPosition.y.CompareTo(a.transform.localPosition.y));
+            Console.WriteLine("  reel {0}: {1}", reel.id, string.Join(" ", shown.ConvertAll(s => s.spriteName)));
         }
         Console.WriteLine("  win {0}, coins {1}", Find<WinDoubleManager>().label_win_coins.text, Find<LobbyHudHandler>().labelMoneyCount.text);
         CloseWindows();

@@ -132,7 +132,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && f.Name != "m_enabled") continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine: Random, with Unity's bounds (int top excluded, float top included).
+// Seeded from the clock as in Unity; Host.Reset seeds it with 0 so that runs repeat.
 namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random s_random = new System.Random(0);
-        static int s_seed;
+        static int s_seed = System.Environment.TickCount;
+        static System.Random s_random = new System.Random(s_seed);
 
         public static int seed
         {
