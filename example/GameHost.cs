@@ -116,7 +116,8 @@ public static class GameHost
         CoinGame();
         Map();
         Wheel();
-        MuseumScreen();
+        MuseumScreen(EScreen.museum);
+        MuseumScreen(EScreen.slot_museum);
         Screen<ScreenBase>(EScreen.match3);
         Windows();
         GameObject wheelTimer = Host.Prefab("prefabs/screens/screen_ext/wheel_bonus_timer");
@@ -187,6 +188,7 @@ public static class GameHost
         {
             GameObject coin = Child(game.gameObject, "coin" + i);
             coin.AddComponent<Rigidbody>();
+            coin.AddComponent<BoxCollider>();
             coin.AddComponent<UISprite>();
             game.coins[i] = coin.AddComponent<DropCoinHandler>();
         }
@@ -224,9 +226,9 @@ public static class GameHost
         Add<FortuneArrowHandler>(root, "arrow");
     }
 
-    static void MuseumScreen()
+    static void MuseumScreen(EScreen screen)
     {
-        GameObject root = Screen<ScreenBase>(EScreen.museum).gameObject;
+        GameObject root = Screen<ScreenBase>(screen).gameObject;
         MuseumController museum = root.AddComponent<MuseumController>();
         museum.textures = Many<UITexture>(root, "art", 8);
         foreach (UITexture texture in museum.textures)

@@ -63,7 +63,7 @@ public class LineInfo {
         int _deep = -1;
         mark = table[0][pivots[0]];
         for ( int i = 0; i < pivots.Length; i++  ) {
-            if ( ! table.ContainsKey( i ) || table[i].Length < pivots[i] ) {
+            if ( ! table.ContainsKey( i ) || table[i].Length <= pivots[i] ) {
                 return -1;
             }
             MarkInfo mark_info = table[i][pivots[i]];

@@ -128,7 +128,7 @@ public class RationInfo {
 
     public float GetRation( int deep ) {
         float _result = 0f;
-        if ( deep < ration.Length ) {
+        if ( deep >= 0 && deep < ration.Length ) {
             _result = ration[deep];
         }
         return _result;

@@ -18,23 +18,16 @@ public class PlayerFacebook : Player
     }
 
     /// <summary>
-    /// An answer without a state (or no answer) starts a new player.
+    /// An answer without a state starts a new player.
     /// </summary>
     void OnState(object answer, EventArgs e)
     {
-        JSON json = answer as JSON;
-        load_state(json == null ? null : json.ToJSON("state"));
+        load_state(((JSON)answer).ToJSON("state"));
         isInited = true;
     }
 
     public override void store_state()
     {
-        ServerHandler.Send(new PacketSetState(ServerHandler.social_id, state_to_json()), OnStored);
-    }
-
-    void OnStored(object answer, EventArgs e)
-    {
-        if (answer == null)
-            Debug.LogWarning("PlayerFacebook: state not stored");
+        ServerHandler.Send(new PacketSetState(ServerHandler.social_id, state_to_json()), null);
     }
 }

@@ -15,8 +15,7 @@ public class PlayerOk : Player
         player_name = Odnoklassniki.user_id;
         ServerHandler.Send(new PacketGetState(ServerHandler.social_id), (answer, e) =>
         {
-            JSON json = answer as JSON;
-            load_state(json == null ? null : json.ToJSON("state"));
+            load_state(((JSON)answer).ToJSON("state"));
             isInited = true;
             if (on_inited != null)
                 on_inited(this, EventArgs.Empty);
@@ -25,12 +24,6 @@ public class PlayerOk : Player
 
     public override void store_state()
     {
-        ServerHandler.Send(new PacketSetState(ServerHandler.social_id, state_to_json()), OnStored);
-    }
-
-    void OnStored(object answer, EventArgs e)
-    {
-        if (answer == null)
-            Debug.LogWarning("PlayerOk: state not stored");
+        ServerHandler.Send(new PacketSetState(ServerHandler.social_id, state_to_json()), null);
     }
 }

@@ -5,7 +5,7 @@ using OnePF;
 
 /// <summary>
 /// Posts packets to the game's server (absolute_uri + packet.method) on a coroutine of its own hidden object
-/// and calls back with the parsed answer as sender (null when the request failed).
+/// and calls back with the parsed answer as sender; a request that fails is logged and not answered.
 /// </summary>
 public class ServerHandler : MonoBehaviour {
     public static string absolute_uri = "http://sm.seldatra.example/api/";
@@ -28,15 +28,11 @@ public class ServerHandler : MonoBehaviour {
         packet.Fill( form );
         WWW www = new WWW( absolute_uri + packet.method, form );
         yield return www;
-        object answer = null;
-        if ( www.error == null ) {
-            answer = packet.ParseAnswer( new JSON( www.text ) );
-        } else {
+        if ( www.error != null ) {
             Debug.LogWarning( "ServerHandler " + packet.method + " error: " + www.error );
+        } else if ( callback != null ) {
+            callback( packet.ParseAnswer( new JSON( www.text ) ), EventArgs.Empty );
         }
         www.Dispose();
-        if ( callback != null ) {
-            callback( answer, EventArgs.Empty );
-        }
     }
 }

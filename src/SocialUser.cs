@@ -9,7 +9,8 @@ public class SocialUser {
     public string name = string.Empty;
     public string image_url = string.Empty;
     public int score;
-    public ETheme curr_location;
+    // A user below the first achievement step is at the first location.
+    public ETheme curr_location = ETheme.indiana;
     public Dictionary<string, SocialUser> friends = new Dictionary<string, SocialUser>();
     public Texture2D image;
     public int place;

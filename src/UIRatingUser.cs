@@ -9,6 +9,8 @@ public class UIRatingUser : MonoBehaviour {
     public UILabel labelScore;
 
     public void Init( SocialUser user ) {
+        // The row is a copy of the window's hidden template.
+        gameObject.SetActiveRecursively( true );
         labelPlace.text = user.place.ToString();
         labelName.text = user.name;
         labelScore.text = user.score.ToString();

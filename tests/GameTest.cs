@@ -16,7 +16,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", Path.Combine(Path.GetTempPath(), "slot-game-tests"));
+        Environment.SetEnvironmentVariable("UNITY_PREFS_DIR", Path.Combine(Path.GetTempPath(), "slot-game-tests-" + Environment.ProcessId));
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", null);
         Host.Reset(typeof(World).Assembly, typeof(GameHost).Assembly);
     }

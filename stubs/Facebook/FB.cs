@@ -1,6 +1,7 @@
 // Stand-in for FB, the Facebook SDK's entry point. There is no network: Login signs in one local user, and
 // the Graph calls the game makes are answered from static state (scores, feed posts) that Host.Reset clears.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -87,7 +88,18 @@ public static class FB
         }
         JsonArray recipients = new JsonArray();
         foreach (string id in to ?? new string[0]) recipients.Add(id);
-        Answer(callback, new JsonObject { ["request"] = "request_" + (++requests), ["to"] = recipients });
+        Dialog dialog = FBComponentFactory.GetComponent<Dialog>();
+        dialog.StartCoroutine(dialog.Close(callback, new JsonObject { ["request"] = "request_" + (++requests), ["to"] = recipients }));
+    }
+
+    // The SDK's request dialog: it answers on a later frame, once the player has closed it.
+    public class Dialog : MonoBehaviour
+    {
+        public IEnumerator Close(Action<FBResult> callback, JsonObject json)
+        {
+            yield return null;
+            Answer(callback, json);
+        }
     }
 
     static JsonObject Profile()

@@ -54,7 +54,7 @@ public class GameServer
             TcpClient client;
             try { client = listener.AcceptTcpClient(); }
             catch (SocketException) { return; }  // stopped
-            catch (ObjectDisposedException) { return; }
+            catch (InvalidOperationException) { return; }  // stopped before it listened, or disposed
             using (client)
             {
                 try { Serve(client.GetStream()); }
