@@ -15,8 +15,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability;
         public static string absoluteURL;
         public static string bundleIdentifier;
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string absoluteUrl { get { return absoluteURL; } set { absoluteURL = value; } }
 
         public static string persistentDataPath

@@ -46,8 +46,6 @@ namespace UnityEngine
 
         static int BigEndian(byte[] d, int i) { return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3]; }
 
-        public void Apply() { }
-
         public byte[] EncodeToPNG()
         {
             if (m_png != null) return m_png;
@@ -112,11 +110,9 @@ namespace UnityEngine
         public Color color = Color.white;
 
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
     }
 
     public class AudioClip : Object
     {
-        public float length;
     }
 }

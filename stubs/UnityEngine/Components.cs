@@ -6,11 +6,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 1f;
-        public bool orthographic = true;
 
         public static Camera main { get { return (Camera)FindObjectOfType(typeof(Camera)); } }
         public static Camera mainCamera { get { return main; } }
-        public static Camera current { get { return main; } }
 
         // An orthographic camera whose height spans 2 * orthographicSize world units.
         float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
@@ -53,20 +51,17 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
         public Vector3 velocity;
         bool m_sleeping;
 
         public void Sleep() { m_sleeping = true; velocity = Vector3.zero; }
         public void WakeUp() { m_sleeping = false; }
-        public bool IsSleeping() { return m_sleeping; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public class ParticleSystem : Component
@@ -87,7 +82,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1f;
         public float pitch = 1f;
         bool m_playing;
@@ -95,7 +89,6 @@ namespace UnityEngine
         public bool isPlaying { get { return m_playing && clip != null; } }
         public void Play() { m_playing = true; }
         public void Stop() { m_playing = false; }
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 

@@ -24,13 +24,7 @@ namespace UnityEngine
             Host.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return m_transform; } }
-        public GameObject gameObject { get { return this; } }
 
         // A prefab template, or an object inside one, is an asset: it never wakes or updates.
         internal bool IsAsset

@@ -26,11 +26,10 @@ namespace UnityEngine
 
         public static readonly List<string> OpenedUrls = new List<string>();
         public static readonly List<string> ExternalCalls = new List<string>();
-        public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested;
-        // When set, an exception thrown by game code during a frame (or a message sent by the host)
-        // is thrown again to the host once the frame (or the message) is over.
-        public static bool ThrowOnError = true;
+        // An exception thrown by game code during a frame (or a message sent by the host) is logged
+        // as in Unity, and thrown again to the host once the frame (or the message) is over.
+        static readonly List<Exception> Exceptions = new List<Exception>();
 
         #region frames
         public static void Step(float dt = 1f / 30f)
@@ -106,12 +105,6 @@ namespace UnityEngine
             return go;
         }
 
-        public static void RegisterPrefab(string path, GameObject template)
-        {
-            template.m_isPrefab = true;
-            s_prefabs[path] = template;
-        }
-
         internal static GameObject FindPrefab(string path)
         {
             GameObject go;
@@ -148,7 +141,7 @@ namespace UnityEngine
                 else if (!live && c.m_awake && enabled)
                 {
                     Call(c, "OnDisable");
-                    if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+                    if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
                 }
             }
             foreach (Transform child in go.transform.m_children.ToArray()) Propagate(child.gameObject, live);
@@ -193,7 +186,7 @@ namespace UnityEngine
             if (c.m_destroyed) return;
             if (live && c.m_awake && (!(c is Behaviour) || ((Behaviour)c).enabled)) Call(c, "OnDisable");
             if (c.m_awake) Call(c, "OnDestroy");
-            if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+            if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
             c.m_destroyed = true;
         }
         #endregion
@@ -272,19 +265,19 @@ namespace UnityEngine
 
         static void Surface(int before)
         {
-            if (ThrowOnError && s_depth == 0 && Exceptions.Count > before) ExceptionDispatchInfo.Capture(Exceptions[before]).Throw();
+            if (s_depth == 0 && Exceptions.Count > before) ExceptionDispatchInfo.Capture(Exceptions[before]).Throw();
         }
         #endregion
 
         #region coroutines
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (!mb.gameObject.IsLive)
             {
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_owner = mb, m_routine = routine, m_name = name };
+            Coroutine co = new Coroutine { m_owner = mb, m_routine = routine };
             s_coroutines.Add(co);
             int before = Exceptions.Count;
             Advance(co);
@@ -318,10 +311,10 @@ namespace UnityEngine
             s_coroutines.RemoveAll(c => c.m_done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string name)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
             foreach (Coroutine co in s_coroutines)
-                if (co.m_owner == mb && (name == null || co.m_name == name)) co.m_done = true;
+                if (co.m_owner == mb) co.m_done = true;
         }
         #endregion
 
@@ -360,7 +353,7 @@ namespace UnityEngine
             foreach (Type t in assembly.GetTypes())
             {
                 if (t.ContainsGenericParameters || t.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
-                if (standIns && (t.Namespace == "UnityEngine" || t.GetCustomAttribute<KeepStaticsAttribute>() != null)) continue;
+                if (standIns && t.Namespace == "UnityEngine") continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 if (t.TypeInitializer != null) RunInitializer(t);
@@ -379,8 +372,4 @@ namespace UnityEngine
         }
         #endregion
     }
-
-    // Marks a stand-in whose static state outlives Host.Reset (a server a test keeps running).
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class KeepStaticsAttribute : Attribute { }
 }

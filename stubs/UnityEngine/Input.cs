@@ -6,6 +6,5 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return Host.s_keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return Host.s_keys.Contains(key); }
     }
 }

@@ -13,9 +13,6 @@ namespace UnityEngine
         public float yMin { get { return y; } set { float max = yMax; y = value; height = max - y; } }
         public float xMax { get { return x + width; } set { width = value - x; } }
         public float yMax { get { return y + height; } set { height = value - y; } }
-        public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-
-        public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
     }
 
     public struct Matrix4x4
@@ -69,8 +66,6 @@ namespace UnityEngine
             get { return (Keyframe[])m_keys.Clone(); }
             set { m_keys = (Keyframe[])value.Clone(); Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time)); }
         }
-
-        public int length { get { return m_keys.Length; } }
 
         // Hermite interpolation between the keys around t; outside the keys the end values hold.
         public float Evaluate(float t)

@@ -44,9 +44,5 @@ namespace UnityEngine
             Object o = Load(path);
             return type.IsInstanceOfType(o) ? o : null;
         }
-
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-        public static void UnloadAsset(Object asset) { }
     }
 }

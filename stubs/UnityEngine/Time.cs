@@ -9,9 +9,7 @@ namespace UnityEngine
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_delta * timeScale; } }
-        public static float unscaledDeltaTime { get { return s_delta; } }
         public static float realtimeSinceStartup { get { return (float)s_time; } }
-        public static float timeSinceLevelLoad { get { return (float)s_time; } }
         public static int frameCount { get { return s_frame; } }
         public static float timeScale = 1f;
 

@@ -46,7 +46,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string error { get { return m_error; } }
         public byte[] bytes { get { return m_bytes; } }
         public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
