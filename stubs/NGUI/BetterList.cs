@@ -20,12 +20,4 @@ public class BetterList<T>
 	}
 
 	public void Clear() { size = 0; }
-
-	public T[] ToArray()
-	{
-		T[] list = new T[size];
-		if (size > 0)
-			System.Array.Copy(buffer, list, size);
-		return list;
-	}
 }

@@ -6,8 +6,6 @@ public class IgnoreTimeScale : MonoBehaviour
 	float mLast = -1f;
 	float mDelta = 0f;
 
-	public float realTimeDelta { get { return mDelta; } }
-
 	protected virtual void OnEnable() { ResetRealTime(); }
 
 	/// <summary>

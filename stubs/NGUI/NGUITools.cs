@@ -36,9 +36,4 @@ public static class NGUITools
 		widget.depth = depth;
 		return widget;
 	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		go.SetActive(state);
-	}
 }

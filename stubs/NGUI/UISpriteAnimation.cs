@@ -23,8 +23,6 @@ public class UISpriteAnimation : MonoBehaviour
 	bool mPaused = false;
 	bool mPlaying = true;
 
-	public bool isPlaying { get { return mPlaying; } }
-
 	public void Restart()
 	{
 		mPlaying = true;

@@ -110,28 +110,6 @@ public abstract class UITweener : IgnoreTimeScale
 		enabled = true;
 	}
 
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		Wake();
-	}
-
-	public void Toggle()
-	{
-		mDirection = mFactor > 0f ? -1f : 1f;
-		Wake();
-	}
-
-	/// <summary>
-	/// Goes back to the start of the current direction and applies it.
-	/// </summary>
-	public void Reset()
-	{
-		mStarted = false;
-		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor, false);
-	}
-
 	public void ReinitDelay()
 	{
 		mDelayUsed = false;

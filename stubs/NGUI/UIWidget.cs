@@ -48,13 +48,6 @@ public abstract class UIWidget : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The geometry OnFill gave at the last MarkAsChanged.
-	/// </summary>
-	public BetterList<Vector3> geometryVerts { get { return mVerts; } }
-	public BetterList<Vector2> geometryUVs { get { return mUVs; } }
-	public BetterList<Color> geometryCols { get { return mCols; } }
-
-	/// <summary>
 	/// Sizes the widget to its texture, one unit per pixel.
 	/// </summary>
 	public virtual void MakePixelPerfect()

@@ -12,8 +12,6 @@ namespace OnePF
     {
         public Dictionary<string, object> fields = new Dictionary<string, object>();
 
-        public JSON() { }
-
         public JSON(string text)
         {
             if (string.IsNullOrEmpty(text)) return;

@@ -61,14 +61,6 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { Host.StopCoroutines(this); }
-
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Host.InvokeByName(this, methodName, null);
-        }
     }
 
     public class YieldInstruction { }
