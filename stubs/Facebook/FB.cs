@@ -4,9 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
-using System.Web;
 using Facebook;
 using UnityEngine;
 
@@ -116,8 +114,7 @@ public static class FB
     {
         Dictionary<string, string> fields = new Dictionary<string, string>();
         if (form == null) return fields;
-        System.Collections.Specialized.NameValueCollection values = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(form.data));
-        foreach (string key in values.AllKeys) fields[key] = values[key];
+        foreach (KeyValuePair<string, string> field in form.fields) fields[field.Key] = field.Value;
         return fields;
     }
 

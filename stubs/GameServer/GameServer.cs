@@ -1,11 +1,9 @@
 // Stand-in for the game's web server and the promo/banner host: one small HTTP server on 127.0.0.1 that a
 // test or the example starts. It keeps the players' states it is sent and builds the ratings from them.
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -107,7 +105,7 @@ public class GameServer
         if (path == "/banner.json") return Banner == null ? null : Encoding.UTF8.GetBytes(Banner);
         if (!path.EndsWith(".png")) return null;
         type = "image/png";
-        return BlankPng();
+        return new UnityEngine.Texture2D(1, 1).EncodeToPNG();
     }
 
     #region api
@@ -165,38 +163,6 @@ public class GameServer
         double experience;
         JsonValue value = states[id]["total_experience"] as JsonValue;
         return value != null && value.TryGetValue(out experience) ? experience : 0;
-    }
-    #endregion
-
-    #region png
-    // A valid 1x1 white PNG: signature, IHDR, IDAT (zlib of filter byte + RGBA pixel), IEND.
-    static byte[] BlankPng()
-    {
-        MemoryStream png = new MemoryStream();
-        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-        Chunk(png, "IHDR", new byte[] { 0, 0, 0, 1, 0, 0, 0, 1, 8, 6, 0, 0, 0 });
-        MemoryStream pixels = new MemoryStream();
-        using (ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true)) zlib.Write(new byte[] { 0, 255, 255, 255, 255 });
-        Chunk(png, "IDAT", pixels.ToArray());
-        Chunk(png, "IEND", new byte[0]);
-        return png.ToArray();
-    }
-
-    static void Chunk(Stream png, string name, byte[] data)
-    {
-        byte[] number = new byte[4];
-        byte[] typed = Encoding.ASCII.GetBytes(name).Concat(data).ToArray();
-        BinaryPrimitives.WriteInt32BigEndian(number, data.Length);
-        png.Write(number);
-        png.Write(typed);
-        uint crc = 0xFFFFFFFF;
-        foreach (byte b in typed)
-        {
-            crc ^= b;
-            for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-        }
-        BinaryPrimitives.WriteUInt32BigEndian(number, ~crc);
-        png.Write(number);
     }
     #endregion
 }

@@ -17,15 +17,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public byte[] data { get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result; } }
-
-        internal string Get(string fieldName)
-        {
-            foreach (KeyValuePair<string, string> f in fields)
-                if (f.Key == fieldName) return f.Value;
-            return null;
-        }
     }
 
     public class WWW : IDisposable
