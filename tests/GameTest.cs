@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -78,16 +79,19 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Hides every open window and the ones queued after it.
+    /// Hides every open window and the ones queued after it; returns their names in order.
     /// </summary>
-    protected void CloseWindows()
+    protected List<EGameWindow> CloseWindows()
     {
+        List<EGameWindow> shown = new List<EGameWindow>();
         Host.Run(0.5f);
         for (int i = 0; i < 20 && Top() != null; i++)
         {
+            shown.Add(Top().window_name);
             Top().window.hide();
             Host.Run(0.5f);
         }
+        return shown;
     }
 
     protected static WindowData Top()

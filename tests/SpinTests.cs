@@ -198,10 +198,10 @@ public class SpinTests : GameTest
         UIFreeSpinManager panel = Find<UIFreeSpinManager>();
         Assert.Equal("free: " + free, panel.labelFreeSpins.text);
         Assert.Equal(panel.show_position, panel.panelFreeSpin.localPosition);
-        Assert.Contains(EGameWindow.wnd_free_spin_animation, Drain());
+        Assert.Contains(EGameWindow.wnd_free_spin_animation, CloseWindows());
         World.player.update_extra_scatter_count(-50);
 
-        for (float won = 0f; won == 0f; Drain())
+        for (float won = 0f; won == 0f; CloseWindows())
         {
             float coins = World.player.get_monets();
             free = World.player.get_free_spins_count();
@@ -249,7 +249,7 @@ public class SpinTests : GameTest
         {
             World.player.set_boost_counter(60);
             SpinOnce();
-            List<EGameWindow> shown = Drain();
+            List<EGameWindow> shown = CloseWindows();
             Assert.Equal(win / bet >= 17 && win / bet < 50, shown.Contains(EGameWindow.wnd_big_win));
             Assert.Equal(win / bet >= 50, shown.Contains(EGameWindow.wnd_mega_win));
             big |= shown.Contains(EGameWindow.wnd_big_win);
@@ -273,7 +273,7 @@ public class SpinTests : GameTest
         Assert.Equal(GameData.max_bet(5), World.player.get_last_bet());
         Assert.Equal(GameData.max_lines(5), World.player.get_last_bet_lines());
         Assert.Equal(Mathf.Ceil(World.player.get_monets()), World.player.get_monets());
-        Assert.Equal(new[] { EGameWindow.wnd_level_up, EGameWindow.wnd_rate_us }, Drain().Take(2));
+        Assert.Equal(new[] { EGameWindow.wnd_level_up, EGameWindow.wnd_rate_us }, CloseWindows().Take(2));
     }
 
     [Fact]
@@ -288,11 +288,11 @@ public class SpinTests : GameTest
         foreach (int reel in new[] { 1, 2, 3 })
             Assert.Contains(UISlotController.stateBarabans[reel], m => m.markType == EExtraMarkType.wild);
         Assert.Equal(1, World.player.get_extra_wild_count());
-        Assert.DoesNotContain(EGameWindow.wnd_extra_pack, Drain());
+        Assert.DoesNotContain(EGameWindow.wnd_extra_pack, CloseWindows());
         SpinOnce();
 
         Assert.Equal(0, World.player.get_extra_wild_count());
-        Assert.Contains(EGameWindow.wnd_extra_pack, Drain());
+        Assert.Contains(EGameWindow.wnd_extra_pack, CloseWindows());
         Assert.Equal("ico_wild_off", hud.spriteWildState.spriteName);
     }
 
@@ -365,25 +365,9 @@ public class SpinTests : GameTest
             SpinResult result = SpinOnce();
             if (done(result))
                 return result;
-            Drain();
+            CloseWindows();
         }
         throw new Exception("no such spin in 100");
-    }
-
-    /// <summary>
-    /// Closes the windows shown after a spin, one after another, and returns their names.
-    /// </summary>
-    List<EGameWindow> Drain()
-    {
-        List<EGameWindow> shown = new List<EGameWindow>();
-        Host.Run(0.5f);
-        for (int i = 0; i < 20 && Top() != null; i++)
-        {
-            shown.Add(Top().window_name);
-            Top().window.hide();
-            Host.Run(0.5f);
-        }
-        return shown;
     }
 
     static int Marks(SpinResult result, EExtraMarkType type)
