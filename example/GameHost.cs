@@ -148,7 +148,7 @@ public static class GameHost
 
     static void Slots()
     {
-        GameObject root = Screen<ScreenSlots>(EScreen.slots).gameObject;
+        GameObject root = Screen<ScreenBase>(EScreen.slots).gameObject;
         UISlotController slot = Child(root, "slot").AddComponent<UISlotController>();
         slot.m_lines_manager = slot.gameObject.AddComponent<UILinesManager>();
         Wire(slot);

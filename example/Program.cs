@@ -56,7 +56,7 @@ static class Program
     /// </summary>
     static void OpenSlots()
     {
-        if (ScreenManager.get_current_screen() is ScreenSlots)
+        if (ScreenManager.get_current_screen().GetScreenType() == EScreen.slots)
             return;
         if (!(ScreenManager.get_current_screen() is ScreenLobby))
         {
@@ -66,7 +66,7 @@ static class Program
         foreach (LobbyLocationHandler tile in UnityEngine.Object.FindObjectsOfType(typeof(LobbyLocationHandler)))
             if (tile.theme == World.player.get_current_theme())
                 tile.SendMessage("OnClick");
-        Wait(() => ScreenManager.get_current_screen() is ScreenSlots);
+        Wait(() => ScreenManager.get_current_screen().GetScreenType() == EScreen.slots);
         Frames(0.5f);
     }
 

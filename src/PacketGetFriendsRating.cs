@@ -19,7 +19,10 @@ public class PacketGetFriendsRating : Packet {
         base.Fill( form );
         form.AddField( "page", page );
         if ( FacebookManager.me != null ) {
-            form.AddField( "friends", string.Join( ",", FacebookManager.me.friends.Keys ) );
+            string ids = string.Empty;
+            foreach ( string id in FacebookManager.me.friends.Keys )
+                ids += id + ",";
+            form.AddField( "friends", ids.TrimEnd( new char[] { ',' } ) );
         }
     }
 

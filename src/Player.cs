@@ -398,7 +398,9 @@ public abstract class Player
         state["next_wheel_time"] = next_wheel_time.ToString("o", CultureInfo.InvariantCulture);
         state["wheel_purchase_bonus"] = wheel_purchase_bonus;
         state["first_purchase_done"] = first_purchase_done;
-        return System.Text.Json.JsonSerializer.Serialize(state);
+        JSON json = new JSON();
+        json.fields = state;
+        return json.ToString();
     }
 
     static DateTime parse_time(string text)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The slot without reels on screen, for simulations: each generate_all_slots is one
@@ -11,12 +10,10 @@ public class SlotMachineModel {
 
 	/// <summary>
 	/// reels and strip are the shape the caller expects: the reel count of the config and the
-	/// marks spinCalc draws per reel (32). A config with another reel count is reported.
+	/// marks spinCalc draws per reel (32).
 	/// </summary>
 	public SlotMachineModel(int reels, int strip) {
 		model = new SlotModel();
-		if (model.barabans_info.Count != reels)
-			Debug.LogWarning("SlotMachineModel: the config has " + model.barabans_info.Count + " reels, not " + reels + " (strip " + strip + ")");
 	}
 
 	/// <summary>

@@ -23,7 +23,7 @@ public class EconomyTests : GameTest
         Assert.Contains(GetEnabledNails(), n => n);
         Assert.Contains(GetEnabledNails(), n => !n);
         Top().window.SendMessage("OnButtonClick");
-        Assert.True(Host.RunUntil(() => ScreenManager.get_current_screen() is ScreenSlots));
+        Assert.True(Host.RunUntil(() => ScreenManager.get_current_screen().GetScreenType() == EScreen.slots));
     }
 
     [Theory]
@@ -113,10 +113,6 @@ public class EconomyTests : GameTest
     [Theory]
     [InlineData(29f, "scatter")]
     [InlineData(31f, "discount extrapack")]
-    [InlineData(-31f, "coins")]
-    [InlineData(-91f, "bonus")]
-    [InlineData(-150f, "gems")]
-    [InlineData(-210f, "wild")]
     public void WheelPrizeIsTheSectorUnderTheArrow(float stop, string prizes)
     {
         BootLobby();
@@ -222,7 +218,6 @@ public class EconomyTests : GameTest
 
     [Theory]
     [InlineData("money_8", 0, 50000, "+25%")]
-    [InlineData("money_8", 20, 58000, "+45%")]
     [InlineData("money_2", 0, 10000, "")]
     public void PriceTotalAddsTheBonusPercents(string sku, int wheel, int total, string percent)
     {

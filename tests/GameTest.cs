@@ -55,7 +55,7 @@ public abstract class GameTest : IDisposable
         foreach (LobbyLocationHandler tile in UnityEngine.Object.FindObjectsOfType(typeof(LobbyLocationHandler)))
             if (tile.theme == World.player.get_current_theme())
                 tile.SendMessage("OnClick");
-        Assert.True(Host.RunUntil(() => ScreenManager.get_current_screen() is ScreenSlots && UISlotController.instance.barabans != null));
+        Assert.True(Host.RunUntil(() => ScreenManager.get_current_screen().GetScreenType() == EScreen.slots && UISlotController.instance.barabans != null));
         Host.Run(0.2f);
         return UISlotController.instance;
     }

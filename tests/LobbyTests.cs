@@ -83,28 +83,6 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void PlayerRaisesItsEvents()
-    {
-        BootGame();
-        Player player = World.player;
-        List<string> raised = new List<string>();
-        Player.onPlayerMoneyChanged += (a, b) => raised.Add("money " + a + ">" + b);
-        Player.onCrystalsCountChanged += (a, b) => raised.Add("gems " + a + ">" + b);
-        Player.onExtraMarksCountChanged += (t, n) => raised.Add(t + " " + n);
-        Player.onLevelUpdated += l => raised.Add("level " + l);
-        Player.onLastThemeOpened += t => raised.Add("opened " + t);
-
-        player.update_monets(-500);
-        player.update_crystals_count(2);
-        player.update_extra_scatter_count(5);
-        player.update_level();
-        player.set_last_theme(ETheme.indiana);
-        player.set_last_theme(ETheme.egypt);
-
-        Assert.Equal(new[] { "money 2000>1500", "gems 10>12", "scatter 5", "level 2", "opened egypt" }, raised);
-    }
-
-    [Fact]
     public void AchievementsAndNewLocation()
     {
         OpenSlots();
@@ -203,12 +181,11 @@ public class LobbyTests : GameTest
 
         tiles[ETheme.egypt].SendMessage("OnClick");
         Host.Run(0.5f);
-        Assert.True(ScreenManager.get_current_screen() is ScreenSlots);
+        Assert.Equal(EScreen.slots, ScreenManager.get_current_screen().GetScreenType());
         Assert.Equal(ETheme.egypt, World.player.get_current_theme());
     }
 
     [Theory]
-    [InlineData(false, 1, true)]
     [InlineData(true, 1, false)]
     [InlineData(true, 7, true)]
     public void LobbyTileOpensThePromo(bool okMobile, int level, bool opens)

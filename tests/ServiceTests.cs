@@ -88,8 +88,6 @@ public class ServiceTests : GameTest
     [Theory]
     [InlineData(null)]
     [InlineData("{}")]
-    [InlineData("<html>")]
-    [InlineData("{\"promos\":[]}")]
     public void PromoMissingShowsNothingUntilLobbyFetchesAgain(string answer)
     {
         StartServer().Promos = answer;

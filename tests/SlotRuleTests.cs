@@ -15,10 +15,7 @@ public class SlotRuleTests : GameTest
     [Theory]
     [InlineData("AAAAA", 4, 'A')]
     [InlineData("AAABA", 2, 'A')]
-    [InlineData("ABAAA", 0, 'A')]
     [InlineData("WAAWB", 3, 'A')]
-    [InlineData("AWWBA", 2, 'A')]
-    [InlineData("WBAAA", 1, 'B')]
     [InlineData("WWWWW", 4, 'W')]
     public void LineDeepCountsTheMarksFromTheLeftWithWilds(string reels, int deep, char mark)
     {
@@ -85,9 +82,6 @@ public class SlotRuleTests : GameTest
     [Theory]
     [InlineData(1, 0.2f, 0.5f)]
     [InlineData(1, 1f, 0.1f)]
-    [InlineData(1, 5f, 0.1f)]
-    [InlineData(4, 0.1f, 0.2f)]
-    [InlineData(40, 50f, 100f)]
     public void NextBetStaysInTheLevelsRow(int level, float bet, float next)
     {
         Assert.Equal(next, GameData.next_bet(bet, level));

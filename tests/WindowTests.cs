@@ -109,7 +109,7 @@ public class WindowTests : GameTest
         Assert.Equal(EScreen.match3, ScreenManager.get_current_screen().GetScreenType());
 
         Send(Show<Window_Math3Won>(EGameWindow.wnd_match3_won), "bonus_game_close");
-        Assert.IsType<ScreenSlots>(ScreenManager.get_current_screen());
+        Assert.Equal(EScreen.slots, ScreenManager.get_current_screen().GetScreenType());
     }
 
     [Fact]

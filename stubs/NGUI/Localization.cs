@@ -9,7 +9,7 @@ public class Localization : MonoBehaviour
 	static Localization mInstance;
 
 	/// <summary>
-	/// Raised when currentLanguage changes.
+	/// The game listens for a change of language; the language stays the one the component is given.
 	/// </summary>
 	public static event Action OnLanguageChange;
 
@@ -36,15 +36,6 @@ public class Localization : MonoBehaviour
 	public string currentLanguage
 	{
 		get { return mLanguage; }
-		set
-		{
-			if (mLanguage == value)
-				return;
-			mLanguage = value;
-			mTexts = null;
-			if (OnLanguageChange != null)
-				OnLanguageChange();
-		}
 	}
 
 	/// <summary>

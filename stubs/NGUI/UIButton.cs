@@ -1,22 +1,6 @@
-// Stand-in for NGUI's UIButton: a button is enabled while its collider is, and greys its widget
-// when disabled.
+// Stand-in for NGUI's UIButton: the game only holds references to its buttons.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public Color defaultColor = Color.white;
-
-	public bool isEnabled
-	{
-		get { Collider col = collider; return col != null && col.enabled; }
-		set
-		{
-			Collider col = collider;
-			if (col != null)
-				col.enabled = value;
-			UIWidget widget = GetComponentInChildren<UIWidget>();
-			if (widget != null)
-				widget.color = value ? defaultColor : Color.gray;
-		}
-	}
 }

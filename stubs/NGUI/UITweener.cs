@@ -12,7 +12,6 @@ public abstract class UITweener : IgnoreTimeScale
 	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	public Action<UITweener> OnEndTweenAction;

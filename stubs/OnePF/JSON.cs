@@ -12,6 +12,8 @@ namespace OnePF
     {
         public Dictionary<string, object> fields = new Dictionary<string, object>();
 
+        public JSON() { }
+
         public JSON(string text)
         {
             if (string.IsNullOrEmpty(text)) return;

@@ -36,7 +36,6 @@ namespace UnityEngine
             catch (Exception e) { m_error = e.Message; }
         }
 
-        public bool isDone { get { return true; } }
         public string error { get { return m_error; } }
         public byte[] bytes { get { return m_bytes; } }
         public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
