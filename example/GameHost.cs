@@ -115,7 +115,7 @@ public static class GameHost
         Slots();
         CoinGame();
         Map();
-        Wheel();
+        Wheel(Screen<ScreenWheel>(EScreen.wheel).gameObject);
         MuseumScreen(EScreen.museum);
         MuseumScreen(EScreen.slot_museum);
         Screen<ScreenBase>(EScreen.match3);
@@ -162,8 +162,8 @@ public static class GameHost
         manager.pressedTime = 1f;
         Wire(manager);
         Add<UIAutoSpinButton>(root, "auto");
-        Add<BetCountManager>(root, "bet").gameObject.AddComponent<UISpinButtonLocker>();
-        Add<LinesCountManager>(root, "lines").gameObject.AddComponent<UISpinButtonLocker>();
+        Add<BetCountManager>(root, "bet").gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<UISpinButtonLocker>();
+        Add<LinesCountManager>(root, "lines").gameObject.AddComponent<BoxCollider>().gameObject.AddComponent<UISpinButtonLocker>();
         Add<LobbyHudHandler>(root, "hud");
 
         WinDoubleManager win = Child(root, "double").AddComponent<WinDoubleManager>();
@@ -201,7 +201,7 @@ public static class GameHost
     static void Map()
     {
         ScreenMap map = Screen<ScreenMap>(EScreen.map_screen);
-        GameObject root = map.gameObject;
+        GameObject root = Child(map.gameObject, "content");
         map.line = Add<BezierLine>(root, "route");
         for (int i = 1; i <= 3; i++)
             map.line.AddPoint(new Vector3(100f * i, 40f * i, 0f));
@@ -209,11 +209,14 @@ public static class GameHost
         map.line_sprite.atlas = Atlas(root, "trail");
         map.line_sprite.spriteName = "trail";
         map.airplane = Add<AirPlaneController>(root, "plane");
+        map.airplane.dragObject.target = root.transform;
     }
 
-    static void Wheel()
+    /// <summary>
+    /// The wheel, its arrow and prize labels, as both the wheel screen and the lobby's wheel window hold them.
+    /// </summary>
+    static void Wheel(GameObject root)
     {
-        GameObject root = Screen<ScreenWheel>(EScreen.wheel).gameObject;
         GUIWheelOfFortuneHandler gui = Add<GUIWheelOfFortuneHandler>(root, "gui");
         GameObject wheel = Child(root, "wheel");
         wheel.AddComponent<BoxCollider>();
@@ -271,7 +274,7 @@ public static class GameHost
         Window<Window_AnimPopup>(EGameWindow.wnd_anim_popup);
         Window<Window_CoinGameRisk>(EGameWindow.wnd_coingame_risk);
         Window<Window_BonusByTimer>(EGameWindow.wnd_bonus_by_timer);
-        Window<Window_WheelOfFortune>(EGameWindow.wnd_wheel_fortune);
+        Wheel(Window<Window_WheelOfFortune>(EGameWindow.wnd_wheel_fortune).gameObject);
         Window<Window_WheelOfFortuneResult>(EGameWindow.wnd_win_wheel_fortune);
         Window<Window_Banner>(EGameWindow.wnd_banner);
         Window<Window_Math3Won>(EGameWindow.wnd_match3_won);

@@ -82,6 +82,7 @@ public class BonusByTimerButton : MonoBehaviour {
         //начислить на счет
         World.player.reset_next_bonus_time();
         World.player.update_monets(World.player.get_bonus_coins());
+        WindowManager.show_window(EGameWindow.wnd_bonus_by_timer, null, null);
 
         //start animation
         coinsParticles.Play();

@@ -89,7 +89,11 @@ public class GUIWheelOfFortuneHandler : MonoBehaviour
         prize.count = prizes[win];
         prize.prizeType = get_prize_type(win);
 
-        WindowManager.show_window(EGameWindow.wnd_win_wheel_fortune, prize, OnResultClose);
+        // In the lobby's wheel window the result shows over that window; on the wheel screen it is the only one.
+        if (WindowManager.current_window != null)
+            WindowManager.show_modal_window(EGameWindow.wnd_win_wheel_fortune, prize, OnResultClose);
+        else
+            WindowManager.show_window(EGameWindow.wnd_win_wheel_fortune, prize, OnResultClose);
     }
 
     ScreenWheel.EWheelPrize get_prize_type(WheelWin win)

@@ -32,15 +32,15 @@ public class ScreenWheel : ScreenBase
     }
 
     /// <summary>
-    /// Lets the wheel of the current wheel screen take a press again.
+    /// Lets the wheel shown, on the wheel screen or in the lobby's wheel window, take a press again.
     /// </summary>
     public static void Replay()
     {
-        ScreenWheel screen = ScreenManager.get_current_screen() as ScreenWheel;
-        if (screen == null)
+        FortuneWheelHandler wheel = (FortuneWheelHandler)Object.FindObjectOfType(typeof(FortuneWheelHandler));
+        if (wheel == null)
             return;
 
-        screen.GetComponentInChildren<FortuneWheelHandler>()._BoxCollider.enabled = true;
-        screen.GetComponentInChildren<GUIWheelOfFortuneHandler>().ShowHand(true);
+        wheel._BoxCollider.enabled = true;
+        wheel.GUIFortuneHandler.ShowHand(true);
     }
 }

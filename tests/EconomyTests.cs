@@ -141,11 +141,11 @@ public class EconomyTests : GameTest
         Assert.True(button.timerView.isEnable());
         Assert.Equal("03:59:59", button.timerView.labelTimer.text);
         Assert.True(button.coinsParticles.isPlaying);
+        Assert.Equal(GameData.bonus_coins(1).ToString(), ((Window_BonusByTimer)Top().window).labelBonus.text);
+        Assert.Equal(new[] { EGameWindow.wnd_bonus_by_timer }, CloseWindows());
         button.SendMessage("OnClick");
         Assert.Equal(GameData.start_coins + GameData.bonus_coins(1), World.player.get_monets());
-
-        WindowManager.show_window(EGameWindow.wnd_bonus_by_timer);
-        Assert.Equal(GameData.bonus_coins(1).ToString(), ((Window_BonusByTimer)Top().window).labelBonus.text);
+        Assert.Null(Top());
     }
 
     [Fact]

@@ -219,8 +219,14 @@ public class LobbyTests : GameTest
         }
         ScreenManager.get_current_screen().SendMessage("on_button_wheel");
         Assert.Equal(EGameWindow.wnd_wheel_fortune, Top().window_name);
-        Top().window.hide();
         Host.Run(0.5f);
+        Find<FortuneWheelHandler>().SendMessage("OnPress", true);
+        Find<FortuneWheelHandler>().SendMessage("OnPress", false);
+        Assert.True(Host.RunUntil(() => Top().window_name == EGameWindow.wnd_win_wheel_fortune));
+        Top().window.SendMessage("on_button_ok");
+        Host.Run(0.5f);
+        Assert.Null(Top());
+        Assert.True(ScreenManager.get_current_screen() is ScreenLobby);
 
         Host.PressKey(KeyCode.Escape);
         Host.Step();
@@ -266,8 +272,7 @@ public class LobbyTests : GameTest
         Host.Step();
         ScreenMap map = (ScreenMap)ScreenManager.get_current_screen();
         Transform plane = map.airplane.transform;
-        Transform world = new GameObject("map").transform;
-        map.airplane.dragObject.target = world;
+        Transform world = map.airplane.dragObject.target;
         int landed = 0;
 
         map.airplane.StartFly(map.line_sprite, map.line, 0, 2, () => landed++);

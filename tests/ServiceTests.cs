@@ -275,8 +275,7 @@ public class ServiceTests : GameTest
         Assert.Equal(chartboost, CBBinding.hasCachedInterstitial("Default"));
         world.SendMessage("OnApplicationPause", true);
         Assert.Equal(chartboost, CBBinding.paused);
-        Object.Destroy(world.gameObject);
-        Host.Step();
+        world.gameObject.SetActive(false);
         Assert.False(CBBinding.hasCachedInterstitial("Default"));
     }
 }

@@ -29,11 +29,15 @@ public class SpinTests : GameTest
         float coins = World.player.get_monets(), xp = World.player.get_experience();
         float bet = World.player.get_last_bet() * World.player.get_last_bet_lines();
         List<int> stops = new List<int>();
+        BoxCollider betButton = Find<BetCountManager>().GetComponent<BoxCollider>();
         UIBaraban.OnBarababanStop += reel => stops.Add(reel.id);
+        bool locked = false;
+        UISlotController.OnSpinEvent += () => locked = !betButton.enabled;
 
         SpinResult result = SpinOnce();
 
         Assert.Equal(new[] { 0, 1, 2, 3, 4 }, stops);
+        Assert.True(locked && betButton.enabled);
         Assert.Equal(coins - bet + result.GetWonLines().Sum(l => l.score), World.player.get_monets(), 3);
         Assert.Equal(xp + bet, World.player.get_experience(), 3);
         Assert.Equal(World.player.get_monets(), new OnePF.JSON(PlayerPrefs.GetString("player_state")).ToFloat("monets"), 3);

@@ -131,7 +131,6 @@ namespace UnityEngine
 
         static void Propagate(GameObject go, bool live)
         {
-            if (!go.m_activeSelf) return;
             foreach (Component c in go.m_components.ToArray())
             {
                 if (c.m_destroyed) continue;
@@ -144,7 +143,8 @@ namespace UnityEngine
                     if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
                 }
             }
-            foreach (Transform child in go.transform.m_children.ToArray()) Propagate(child.gameObject, live);
+            foreach (Transform child in go.transform.m_children.ToArray())
+                if (child.gameObject.m_activeSelf) Propagate(child.gameObject, live);
         }
 
         internal static void ScheduleDestroy(Object obj, float at) { s_destroy.Add(new KeyValuePair<Object, float>(obj, at)); }
