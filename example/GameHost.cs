@@ -118,7 +118,7 @@ public static class GameHost
         Wheel(Screen<ScreenWheel>(EScreen.wheel).gameObject);
         MuseumScreen(EScreen.museum);
         MuseumScreen(EScreen.slot_museum);
-        Screen<ScreenBase>(EScreen.match3);
+        Wire(Screen<ScreenMatch3>(EScreen.match3));
         Windows();
         GameObject wheelTimer = Host.Prefab("prefabs/screens/screen_ext/wheel_bonus_timer");
         WheelOfFortuneButton wheelButton = Wire(wheelTimer.AddComponent<WheelOfFortuneButton>());

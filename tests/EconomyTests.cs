@@ -73,6 +73,36 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
+    public void Match3SwapWithoutLineIsUndoneAndFallingTilesCascade()
+    {
+        BootLobby();
+        ScreenManager.load_screen(EScreen.match3);
+        Host.Run(0.5f);
+        ScreenMatch3 match3 = Find<ScreenMatch3>();
+        UISprite[,] board = Match3Board();
+        // No line: three tiles in turn along rows and columns; swapping (2,5) and (3,5) lines up
+        // mark_01, and the mark_02 of (2,4) falls into a second line with (3,5) and (4,5).
+        string[] filler = { "mark_03", "scatter", "wild" };
+        for (int i = 0; i < 36; i++)
+            board[i % 6, i / 6].spriteName = filler[(i % 6 + 2 * (i / 6)) % 3];
+        board[2, 4].spriteName = "mark_02";
+        string[] bottom = { "mark_01", "mark_01", "mark_02", "mark_01", "mark_02" };
+        for (int x = 0; x < bottom.Length; x++)
+            board[x, 5].spriteName = bottom[x];
+        string tiles = Match3Tiles();
+
+        board[5, 0].SendMessage("OnClick");
+        board[5, 1].SendMessage("OnClick");
+        Assert.Equal(tiles, Match3Tiles());
+        Assert.Equal("10", match3.labelMoves.text);
+
+        UnityEngine.Random.seed = 1;
+        board[2, 5].SendMessage("OnClick");
+        board[3, 5].SendMessage("OnClick");
+        Assert.Equal("9 " + 6 * World.player.get_last_bet() * World.player.get_last_bet_lines(), match3.labelMoves.text + " " + match3.labelCoins.text);
+    }
+
+    [Fact]
     public void WheelOfFortune()
     {
         BootLobby();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -92,6 +93,59 @@ public abstract class GameTest : IDisposable
             Host.Run(0.5f);
         }
         return shown;
+    }
+
+    /// <summary>
+    /// The match3 board's tiles, x from the left and y from the top.
+    /// </summary>
+    protected static UISprite[,] Match3Board()
+    {
+        UISprite[,] board = new UISprite[6, 6];
+        foreach (Match3Cell cell in UnityEngine.Object.FindObjectsOfType(typeof(Match3Cell)))
+            board[cell.x, cell.y] = cell.GetComponent<UISprite>();
+        return board;
+    }
+
+    protected static string Match3Tiles()
+    {
+        return string.Join(" ", Match3Board().Cast<UISprite>().Select(t => t.spriteName));
+    }
+
+    /// <summary>
+    /// Clicks the first two neighbouring tiles whose swap makes a line of three; false if none does.
+    /// </summary>
+    protected static bool Match3Move()
+    {
+        UISprite[,] board = Match3Board();
+        string[,] t = new string[6, 6];
+        for (int i = 0; i < 36; i++)
+            t[i % 6, i / 6] = board[i % 6, i / 6].spriteName;
+        for (int x = 0; x < 6; x++)
+            for (int y = 0; y < 6; y++)
+                foreach ((int nx, int ny) in new[] { (x + 1, y), (x, y + 1) })
+                {
+                    if (nx == 6 || ny == 6)
+                        continue;
+                    (t[x, y], t[nx, ny]) = (t[nx, ny], t[x, y]);
+                    bool line = HasLine(t);
+                    (t[x, y], t[nx, ny]) = (t[nx, ny], t[x, y]);
+                    if (line)
+                    {
+                        board[x, y].SendMessage("OnClick");
+                        board[nx, ny].SendMessage("OnClick");
+                        return true;
+                    }
+                }
+        return false;
+    }
+
+    static bool HasLine(string[,] t)
+    {
+        for (int x = 0; x < 6; x++)
+            for (int y = 0; y < 6; y++)
+                if (x >= 2 && t[x, y] == t[x - 1, y] && t[x, y] == t[x - 2, y] || y >= 2 && t[x, y] == t[x, y - 1] && t[x, y] == t[x, y - 2])
+                    return true;
+        return false;
     }
 
     protected static WindowData Top()

@@ -239,6 +239,24 @@ public class SpinTests : GameTest
         Assert.Equal(game == EGameWindow.wnd_bonus_game_box, UIAutoSpinButton.AutoMode);
         Top().window.SendMessage("on_button_start");
         Assert.True(Host.RunUntil(() => ScreenManager.get_current_screen_object().name == screen, 2f));
+        if (game == EGameWindow.wnd_bonus_game_box)
+            return;
+
+        // The match3 game: ten moves that make lines, then the window shows what was credited.
+        Host.Run(0.5f);
+        float coins = World.player.get_monets();
+        int scatter = World.player.get_extra_scatter_count(), wild = World.player.get_extra_wild_count();
+        for (int moves = 9; moves >= 0; moves--)
+        {
+            Assert.True(Match3Move());
+            Assert.Equal(moves.ToString(), Find<ScreenMatch3>().labelMoves.text);
+        }
+        Host.Run(0.5f);
+        Window_Math3Won won = Assert.IsType<Window_Math3Won>(Top().window);
+        Assert.True(World.player.get_monets() > coins);
+        Assert.Equal("You got " + (World.player.get_monets() - coins) + " coins!", won.labelCoins.text);
+        Assert.Equal("+" + (World.player.get_extra_scatter_count() - scatter), won.labelScatter.text);
+        Assert.Equal("+" + (World.player.get_extra_wild_count() - wild), won.labelWild.text);
     }
 
     [Fact]

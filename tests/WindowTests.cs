@@ -97,16 +97,24 @@ public class WindowTests : GameTest
     {
         Lobby();
         ScreenManager.load_screen(EScreen.match3);
+        Host.Run(0.5f);
+        Assert.True(Match3Move());
+        ScreenMatch3 match3 = Find<ScreenMatch3>();
+        string board = Match3Tiles();
         Window_Math3Won window = Show<Window_Math3Won>(EGameWindow.wnd_match3_won, new float[] { 500, 2, 3 });
         Assert.Equal("You got 500 coins! +2 +3", window.labelCoins.text + " " + window.labelScatter.text + " " + window.labelWild.text);
-        World.player.update_crystals_count(4 - World.player.get_crystals_count());
+        World.player.update_crystals_count(3 - World.player.get_crystals_count());
         Send(window, "bonus_game_continue");
         Assert.Equal(EGameWindow.wnd_add_gems, WindowManager.modal_window.window_name);
         Back();
-        World.player.update_crystals_count(1);
+        Assert.Equal(EGameWindow.wnd_match3_won, Top().window_name);
+
+        World.player.update_crystals_count(7);
         Send(window, "bonus_game_continue");
-        Assert.Equal(0, World.player.get_crystals_count());
-        Assert.Equal(EScreen.match3, ScreenManager.get_current_screen().GetScreenType());
+        Assert.Equal(5, World.player.get_crystals_count());
+        Assert.Same(match3, ScreenManager.get_current_screen());
+        Assert.Equal("10 0", match3.labelMoves.text + " " + match3.labelCoins.text);
+        Assert.NotEqual(board, Match3Tiles());
 
         Send(Show<Window_Math3Won>(EGameWindow.wnd_match3_won), "bonus_game_close");
         Assert.Equal(EScreen.slots, ScreenManager.get_current_screen().GetScreenType());
