@@ -47,6 +47,7 @@ public class AirPlaneController : MonoBehaviour
 		on_finish_fly = _on_finish_fly;
 		
 		current_segment_id = start_segment_id;
+		current_step_in_segment = 0;
 		current_segment = line.GetSegment(current_segment_id);
 		
 		// Sets the first target to the segment start and draws its first piece of trail.

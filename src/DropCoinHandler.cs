@@ -42,7 +42,7 @@ public class DropCoinHandler : MonoBehaviour {
     }
 
     void OnClick() {
-        if (!canDrop)
+        if (!canDrop || started)
             return;
 
         started = true;

@@ -25,8 +25,7 @@ public class FacebookImageDownloader : MonoBehaviour {
 
         Texture2D texTmp = new Texture2D( 256, 256, TextureFormat.RGB24, false );
         www.LoadImageIntoTexture( texTmp );
-        Texture2D image = new Texture2D( 256, 256, TextureFormat.RGB24, false );
-        image = texTmp;
+        Texture2D image = texTmp;
 
         if ( onDownloadComplite != null ) {
             onDownloadComplite( image );

@@ -161,5 +161,6 @@ public class LobbyHudHandler : MonoBehaviour {
         Player.onCrystalsCountChanged -= new Player.EventIntInt(OnGemsChanged);
         Player.onExtraMarksCountChanged -= new Player.EventExtraMark(OnExtraChanged);
         Player.onLevelUpdated -= new Player.EventInt(OnLevelChanged);
+        Player.onPlayerInited -= new Player.Event(InitValues);
     }
 }

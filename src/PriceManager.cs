@@ -97,9 +97,8 @@ public class PriceManager {
 					WindowManager.current_window.window_name == EGameWindow.wnd_first_pay ||
 					WindowManager.current_window.window_name == EGameWindow.wnd_add_gems
 				) WindowManager.current_window.hide();
+			}
 
-				// The modal window is checked only when current_window is non-null, so a shop
-				// opened as a modal over no current window stays open after a purchase.
 				if(WindowManager.modal_window != null) {
 					if(
 						WindowManager.modal_window.window_name == EGameWindow.wnd_add_found ||
@@ -112,7 +111,6 @@ public class PriceManager {
 						WindowManager.modal_window.window_name == EGameWindow.wnd_add_gems
 					) WindowManager.modal_window.hide();
 				}
-			}
 		}
 
 		return isResult;

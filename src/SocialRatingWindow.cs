@@ -48,6 +48,10 @@ public class SocialRatingWindow : MonoBehaviour
 		} else {
 			overall_rating_data = info;
 		}
+		// A reply for the tab no longer shown is kept for later but not drawn.
+		if(info.is_friend != is_friens_rating) {
+			return;
+		}
 
 		info.users.ForEach(delegate (SocialUser user) {
 	            InitRatingItem(user);

@@ -54,7 +54,7 @@ public class SpinButtonManager : MonoBehaviour
                 UISlotController.instance.SetAutoSpinMode(false);
                 // Clearing isPressed here keeps Update from turning auto-spin back on while the
                 // stopping press is still held.
-                isPressed = false; //некорректно обрабатывает нажатия, когда пытаемся остановить автоспин
+                isPressed = false;
                 return;
             }
         }
@@ -62,7 +62,9 @@ public class SpinButtonManager : MonoBehaviour
         {
             pressBegin = 0f;
 
-            SendSpin();
+            // Only a press that neither stopped auto-spin nor started it spins on release.
+            if (isPressed)
+                SendSpin();
         }
 
         // The auto-stop branch returns first, so isPressed stays false for that press.

@@ -50,7 +50,9 @@ public class UISpinButtonLocker : MonoBehaviour {
         if (lock_on_auto_spins)
         {
             is_locked_auto_spins = autoSpin;
-
+            // Turned off between spins, no stop event will come to unlock.
+            if (!autoSpin && !UISlotController.isPlaying)
+                Unlock();
         }
     }
 

@@ -161,7 +161,7 @@ public class World : MonoBehaviour
     {
         // Swaps the player file name in the page URL for "api/", e.g. ".../app/game.unity3d"
         // becomes ".../app/api/", so server calls go beside the game file.
-        string url = Application.absoluteUrl.Replace("game.unity3d", string.Empty) + "api/";
+        string url = Application.absoluteURL.Replace("game.unity3d", string.Empty) + "api/";
         ServerHandler.absolute_uri = url;
 
         // Expects "key=value" pairs split by ';'. Only "network=ok" changes the platform; other

@@ -12,8 +12,11 @@ public class EconomyTests : GameTest
     public void CoinDropGame()
     {
         MiniGameDropCoinHandler game = StartCoinGame();
+        int drops = 0;
+        DropCoinHandler.OnDropCoin += coin => drops++;
         int win = Drop(game, 0, 0) * Drop(game, 1, 1);
 
+        Assert.Equal(2, drops);
         Assert.Equal(EGameWindow.wnd_coingame_risk, Top().window_name);
         Assert.Equal(win.ToString(), game.labelWin.text);
         Top().window.SendMessage("on_button_take");
@@ -316,11 +319,12 @@ public class EconomyTests : GameTest
     }
 
     /// <summary>
-    /// Clicks the coin, lets it fall into the prize and waits for the next round; returns the prize.
+    /// Clicks the coin twice, lets it fall into the prize and waits for the next round; returns the prize.
     /// </summary>
     static int Drop(MiniGameDropCoinHandler game, int coin, int prize)
     {
         int value = int.Parse("0" + game.prizes[prize].labelPrize.text.TrimStart('x'));
+        game.coins[coin].SendMessage("OnClick");
         game.coins[coin].SendMessage("OnClick");
         game.coins[(coin + 1) % 3].SendMessage("OnClick");
         Assert.True(game.coins[coin].rigidbody.useGravity);

@@ -286,6 +286,10 @@ public class LobbyTests : GameTest
         Assert.Equal(1, landed);
         Assert.Equal(map.line.points[3], new Vector3(plane.localPosition.x, plane.localPosition.y, 0f));
         Assert.True(Trail(map.line_sprite) > trail);
+
+        map.airplane.StartFly(map.line_sprite, map.line, 0, 0, () => landed++);
+        Assert.Equal(map.line.points[0], new Vector3(plane.localPosition.x, plane.localPosition.y, 0f));
+        Assert.True(Host.RunUntil(() => landed == 2, 30f));
     }
 
     #region helpers

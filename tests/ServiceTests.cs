@@ -248,6 +248,15 @@ public class ServiceTests : GameTest
         Assert.Equal(new[] { "1 Ann 900", "2 Me 50" }, Rows(window));
         Send(window, "OnFriendsClick");
         Assert.Equal(new[] { "1 Me 50" }, Rows(window));
+
+        // The tab is switched before the friends reply arrives.
+        Top().window.hide();
+        Host.Run(0.5f);
+        fb.OpenRating();
+        Host.Step();
+        window = Top().window.GetComponent<SocialRatingWindow>();
+        Send(window, "OnOverallClick");
+        Assert.Equal(new[] { "1 Ann 900", "2 Me 50" }, Rows(window));
     }
 
     static string[] Rows(SocialRatingWindow window)

@@ -89,6 +89,8 @@ public class SpinTests : GameTest
     {
         Slots();
         SpinButtonManager button = Find<SpinButtonManager>();
+        UISpinButtonLocker bet = Find<BetCountManager>().GetComponent<UISpinButtonLocker>();
+        bet.lock_on_auto_spins = true;
         int spins = 0;
         UISlotController.OnSpinEvent += () => spins++;
 
@@ -109,10 +111,14 @@ public class SpinTests : GameTest
         Top().window.hide();
         Assert.True(Host.RunUntil(() => spins == paused + 1, 2f));
 
+        // Stopped between two spins.
+        Assert.True(Host.RunUntil(() => !UISlotController.isPlaying, 10f));
+        Assert.False(bet._collider.enabled);
         button.SendMessage("OnPress", true);
         button.SendMessage("OnPress", false);
         Host.Run(6f);
         Assert.Equal(paused + 1, spins);
+        Assert.True(bet._collider.enabled);
         Assert.False(UIAutoSpinButton.AutoMode);
         Assert.Equal(0f, button.labelSpin.transform.localPosition.y);
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability;
         public static string absoluteURL;
         public static string bundleIdentifier;
-        public static string absoluteUrl { get { return absoluteURL; } set { absoluteURL = value; } }
 
         public static string persistentDataPath
         {
