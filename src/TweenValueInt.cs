@@ -1,22 +1,18 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// Tweens an int (rounded) from `from` to `to`. Each step the value goes to ActionValue (boxed
-/// int) and, when target is set, to target's functionName by SendMessage.
+/// Tweens an int (rounded) from `from` to `to`. Each step, when target is set, the value goes to
+/// target's functionName by SendMessage.
 /// </summary>
 public class TweenValueInt : UITweener {
 	public int from;
 	public int to;
 	public int value;
-	public Action<object> ActionValue;
 	public Transform target;
 	public string functionName;
 
 	protected override void OnUpdate(float factor, bool isFinished) {
 		value = Mathf.RoundToInt(from + (to - from) * factor);
-		if (ActionValue != null)
-			ActionValue(value);
 		if (target != null && !string.IsNullOrEmpty(functionName))
 			target.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
 	}
