@@ -36,7 +36,7 @@ public class FortuneWheelHandler : MonoBehaviour
 		{
 			if(!rotateProcess)
 			{
-				deltaTime = 0f;
+				holdTime = 0f;
 				// The division scales the world point back to local units. It assumes the UI root
 				// scale is 0.004166667, which is 1/240.
 				Vector3 tap = (UICamera.currentCamera.ScreenToWorldPoint(UICamera.currentTouch.pos) / 0.004166667f);
@@ -50,17 +50,17 @@ public class FortuneWheelHandler : MonoBehaviour
 		}
 	}
 	
-	float deltaTime;
+	float holdTime;
 	float angl;
 	
 	void Update()
 	{
 		if(!rotateProcess) return;
 		
-		deltaTime += Time.deltaTime;
+		holdTime += Time.deltaTime;
 		// If the player holds the wheel too long, it is released on its own once maxTime is
 		// reached.
-		if(deltaTime >= GUIWheelOfFortuneHandler.maxTime)
+		if(holdTime >= GUIWheelOfFortuneHandler.maxTime)
 		{
 			Go();
 		}
@@ -75,7 +75,7 @@ public class FortuneWheelHandler : MonoBehaviour
 
 		// The collider stays disabled from here on, so the wheel takes no further presses.
 		_BoxCollider.enabled = false;
-		GUIFortuneHandler.WheelGo(transform.localEulerAngles.z, deltaTime, leftRotate);
+		GUIFortuneHandler.WheelGo(transform.localEulerAngles.z, holdTime, leftRotate);
 	}
 	
 	public bool leftRotate = false;

@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Spins the wheel of fortune once it is released and gives the prize of the sector that stops
-/// under the arrow. The arrow is at the top; the six sectors of 60 degrees hold w1..w6 of
-/// WheelOfFortuneData counterclockwise, w1 centred under the arrow at rotation 0.
+/// under the arrow. The arrow is at the top; the six sectors of 60 degrees hold sector1..sector6
+/// of WheelOfFortuneData counterclockwise, sector1 centred under the arrow at rotation 0.
 /// </summary>
 public class GUIWheelOfFortuneHandler : MonoBehaviour
 {
@@ -80,7 +80,7 @@ public class GUIWheelOfFortuneHandler : MonoBehaviour
     void OnWheelStop()
     {
         WheelOfFortuneData data = new WheelOfFortuneData();
-        string[] sectors = { data.w1, data.w2, data.w3, data.w4, data.w5, data.w6 };
+        string[] sectors = { data.sector1, data.sector2, data.sector3, data.sector4, data.sector5, data.sector6 };
         // The wheel point under the arrow is at -angle from the top in the wheel's own frame.
         int sector = (int)(Mathf.Repeat(30f - angle, 360f) / 60f) % 6;
         WheelWin win = (WheelWin)Enum.Parse(typeof(WheelWin), sectors[sector]);

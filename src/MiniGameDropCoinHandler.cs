@@ -282,9 +282,9 @@ public class MiniGameDropCoinHandler : MonoBehaviour
 		
 		if(currentRound == 3)
 		{
-			bool sort = true;
+			bool reshuffle = true;
 
-			while(sort)
+			while(reshuffle)
 			{
 				// Ten random swaps make one shuffle pass. The pass repeats until no two non-zero
 				// values sit next to each other.
@@ -298,13 +298,13 @@ public class MiniGameDropCoinHandler : MonoBehaviour
 				}
 				
 				int prew = 0;
-				sort = false;
+				reshuffle = false;
 				list.ForEach(delegate(int val)
 				{
 					// prew starts at 0, so the first element never counts as adjacent to anything.
 					if(prew != 0 && val != 0)
 					{
-						sort = true;
+						reshuffle = true;
 					}
 					prew = val;
 				});

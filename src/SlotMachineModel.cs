@@ -17,19 +17,19 @@ public class SlotMachineModel {
 	}
 
 	/// <summary>
-	/// Spins every reel with bet `from` on `count` lines.
+	/// Spins every reel with bet `bet` on `lines` lines.
 	/// </summary>
-	public void generate_all_slots(int from, int count) {
+	public void generate_all_slots(int bet, int lines) {
 		// SpinResult.AddToResult writes the reel state there.
 		UISlotController.stateBarabans = new Dictionary<int, List<MarkInfo>>();
-		result = model.spinCalc(from, count, 0, 0);
+		result = model.spinCalc(bet, lines, 0, 0);
 	}
 
 	/// <summary>
-	/// Line wins of the last spin for bet `from`; a free spin pays three times.
+	/// Line wins of the last spin for bet `bet`; a free spin pays three times.
 	/// </summary>
-	public float get_score(int from, bool free_spin = false) {
-		result.bet = from;
+	public float get_score(int bet, bool free_spin = false) {
+		result.bet = bet;
 		float score = result.CalculateWonResult();
 		return free_spin ? score * 3 : score;
 	}

@@ -114,20 +114,20 @@ public class SlotModel {
 		Dictionary<int, int> ex_marks = GetExMarks();
 		//После генерации снимает выигрышные спрайты и расставляет результат
 		foreach (KeyValuePair<int, BarabanInfo> baraban_info in barabans_info) {
-			int baraban_count = baraban_info.Key;
-			List<MarkInfo> spriteArr = GenerateSpriteList(baraban_count, count);
+			int baraban_id = baraban_info.Key;
+			List<MarkInfo> spriteArr = GenerateSpriteList(baraban_id, count);
 			foreach (KeyValuePair<int, int> item in ex_marks) {
-				if (item.Value == baraban_count) {
+				if (item.Value == baraban_id) {
 					// Random.Range with ints excludes the upper bound, so c is 0 to
 					// marks_on_screen - 1 and the special symbol always lands in the visible tail.
 					// With 32 symbols and 3 on screen that is index 29, 30 or 31. Two special
 					// symbols sent to the same reel can pick the same slot, and then the later one
 					// overwrites the first.
-					int c = UnityEngine.Random.Range(0, barabans_info[baraban_count].marks_on_screen);
+					int c = UnityEngine.Random.Range(0, barabans_info[baraban_id].marks_on_screen);
 					spriteArr[spriteArr.Count - c - 1] = ex_marks_info[item.Key];
 				}
 			}
-			spinResult.AddToResult (baraban_count, spriteArr);
+			spinResult.AddToResult (baraban_id, spriteArr);
 		}
 	}
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TweenMark : IgnoreTimeScale
 {
-	float startTime = 0;
+	float elapsed = 0;
 	float playTime = 0;
 	AnimationCurve curve;
 
@@ -15,12 +15,12 @@ public class TweenMark : IgnoreTimeScale
 	void Update()
 	{
 		float deltaTime = UpdateRealTimeDelta();
-		startTime += deltaTime;
+		elapsed += deltaTime;
 
 		// The scale is the base scale times the curve value at the elapsed time.
-		transform.localScale = m_scale * curve.Evaluate(startTime);
+		transform.localScale = m_scale * curve.Evaluate(elapsed);
 
-		if (startTime >= playTime)
+		if (elapsed >= playTime)
 			Destroy(this);
 	}
 

@@ -8,7 +8,7 @@ public class UIGamePanelHandler : MonoBehaviour {
     /// <summary>
     /// Raised with is_visible when a slide of the panel ends.
     /// </summary>
-    public static event Action<bool> OnAndTweenPanel;
+    public static event Action<bool> OnEndTweenPanel;
 
     public Transform panel;
     public UIGamePanelItem[] items;
@@ -77,7 +77,7 @@ public class UIGamePanelHandler : MonoBehaviour {
 
     private void OnEndTween(UITweener sender) {
         process = false;
-        if (OnAndTweenPanel != null)
-            OnAndTweenPanel(is_visible);
+        if (OnEndTweenPanel != null)
+            OnEndTweenPanel(is_visible);
     }
 }

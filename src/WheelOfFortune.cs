@@ -11,10 +11,10 @@ public class WheelOfFortuneResult
 /// </summary>
 public class WheelOfFortuneData
 {
-    internal string w1 = WheelWin.scatter.ToString();
-	internal string w2 = WheelWin.treasury.ToString();
-    internal string w3 = WheelWin.bonus.ToString();
-    internal string w4 = WheelWin.crystals.ToString();
-    internal string w5 = WheelWin.wild.ToString();
-    internal string w6 = WheelWin.magic_box.ToString();
+    internal string sector1 = WheelWin.scatter.ToString();
+	internal string sector2 = WheelWin.treasury.ToString();
+    internal string sector3 = WheelWin.bonus.ToString();
+    internal string sector4 = WheelWin.crystals.ToString();
+    internal string sector5 = WheelWin.wild.ToString();
+    internal string sector6 = WheelWin.magic_box.ToString();
 }

@@ -39,7 +39,7 @@ public class Window_AddGameMark : WindowBase
         }
         
         // The fly-in waits until the game panel has been shown.
-        UIGamePanelHandler.OnAndTweenPanel += OnPanelShow;
+        UIGamePanelHandler.OnEndTweenPanel += OnPanelShow;
         UIGamePanelHandler.instance.ShowPanel(true);
     }
     
@@ -84,6 +84,6 @@ public class Window_AddGameMark : WindowBase
     
     private void OnDestroy() 
     {
-        UIGamePanelHandler.OnAndTweenPanel -= OnPanelShow;
+        UIGamePanelHandler.OnEndTweenPanel -= OnPanelShow;
     }
 }

@@ -18,12 +18,12 @@ public class Window_Math3Won : WindowBase
 			return;
 
 		// Expects at least three values in order: coins won, scatter count, wild count.
-		float[] bonus_coins = (float[])init_params;
+		float[] won = (float[])init_params;
 		
-		labelCoins.text = Localization.instance.Get("lbl_got_coins").Replace("&value", bonus_coins[0].ToString());
+		labelCoins.text = Localization.instance.Get("lbl_got_coins").Replace("&value", won[0].ToString());
 		
-		labelScatter.text = "+" + bonus_coins[1].ToString();
-		labelWild.text = "+" + bonus_coins[2].ToString();
+		labelScatter.text = "+" + won[1].ToString();
+		labelWild.text = "+" + won[2].ToString();
 	}
 
 	

@@ -33,7 +33,7 @@ public class Window_Promo : WindowBase
 		foreach (OnePF.JSON json in promos)
 		{
 			// Each item receives the nested "promo" object, not the whole entry.
-			OnePF.JSON test = json.ToJSON("promo");
+			OnePF.JSON promo_json = json.ToJSON("promo");
 			GameObject go = Instantiate(blankItem.gameObject) as GameObject;
 			TransformTools.SetActiveRecursively(go, true);
 			go.transform.parent = grid.transform;
@@ -41,7 +41,7 @@ public class Window_Promo : WindowBase
 			go.transform.localPosition = Vector3.zero;
 			PromoItem promo = go.GetComponent<PromoItem>();
 			
-			promo.Init(test);
+			promo.Init(promo_json);
 		}
 
 		grid.repositionNow = true;
