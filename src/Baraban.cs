@@ -67,10 +67,10 @@ public class LineInfo {
                 return -1;
             }
             MarkInfo mark_info = table[i][pivots[i]];
-            if ( mark.markType == EExtraMarkType.wild && (object)mark != (object)mark_info ) {
+            if ( mark.markType == EExtraMarkType.wild && mark != mark_info ) {
                 mark = mark_info;
                 _deep++;
-            } else if ( (object)mark == (object)mark_info || mark_info.markType == EExtraMarkType.wild ) {
+            } else if ( mark == mark_info || mark_info.markType == EExtraMarkType.wild ) {
                 _deep++;
             } else {
                 break;
@@ -101,8 +101,7 @@ public class LineInfo {
         }
 
         if ( wonInfo != null ) {
-            int i;
-            for ( i = 0; i <= wonInfo.line_deep; i++ ) {
+            for ( int i = 0; i <= wonInfo.line_deep; i++ ) {
                 slotController.barabans[i].AnimateSprite( pivots[i], wonInfo.win_animation );
             }
             GenerateLabelWonScore( slotController, wonInfo.score );

@@ -150,8 +150,8 @@ public class BuyGemsWindowLine : MonoBehaviour
 
 	string to_triade_string(int coins)
 	{
-		// Right-aligned in 12 characters with group separators, for example 1500000 gives "
-		// 1,500,000" in an English culture.
+		// Right-aligned in 12 characters with group separators, for example 1500000 gives
+		// "   1,500,000" in an English culture.
 		return string.Format("{0,12:N0}", coins);
 	}
 	

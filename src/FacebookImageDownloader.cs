@@ -23,9 +23,8 @@ public class FacebookImageDownloader : MonoBehaviour {
         WWW www = new WWW( _path );
         yield return www;
 
-        Texture2D texTmp = new Texture2D( 256, 256, TextureFormat.RGB24, false );
-        www.LoadImageIntoTexture( texTmp );
-        Texture2D image = texTmp;
+        Texture2D image = new Texture2D( 256, 256, TextureFormat.RGB24, false );
+        www.LoadImageIntoTexture( image );
 
         if ( onDownloadComplite != null ) {
             onDownloadComplite( image );

@@ -164,7 +164,7 @@ public class FacebookManager : MonoBehaviour {
             string request_id = json.ToString( "request_id" );
             string[] split = request_id.Split('@');
             if (split.Length == 2){
-                World.player.buy(split[1].ToString());
+                World.player.buy(split[1]);
             }
         }
     }

@@ -54,8 +54,7 @@ public class FacebookUser : SocialUser {
 		if(result.Error != null) {
 			return;
 		}
-		string data = result.Text;
-		JSON json = new JSON(data);
+		JSON json = new JSON(result.Text);
 		if(json.fields.ContainsKey("id")) {
 			this.id = json.ToString("id");
 		}
@@ -128,12 +127,10 @@ public class FacebookUser : SocialUser {
 	/// A score outside every band leaves curr_location unchanged.
 	/// </summary>
 	public void updateScore() {
-		int i = 0;
-		i++;
-		for (; i < GameData.ach_levels.Length; ++i)
+		for (int i = 1; i < GameData.ach_levels.Length; ++i)
 		{
 			if (this.score >= GameData.ach_levels[i-1] && this.score < GameData.ach_levels[i]) {
-				int loc = Mathf.FloorToInt(i / 4F) + 1;
+				int loc = i / GameData.ach_per_theme + 1;
 				this.curr_location = (ETheme)Mathf.Clamp( loc, 1, (int)ThemeManager.max_theme );
 				break;
 			}

@@ -24,7 +24,7 @@ public class FortuneArrowHandler : MonoBehaviour
 	{
 		isTrigged = false;
         SoundManager.PlayFX("wheel_click", true, 0.94f, 1f);
-		TweenRotation tw = TweenRotation.Begin(base.gameObject, 0.1f, Quaternion.identity);
+		TweenRotation tw = TweenRotation.Begin(gameObject, 0.1f, Quaternion.identity);
 		// The arrow snaps back from -42 degrees to rest in 0.1 s.
 		tw.from = new Vector3(0f, 0f, -42f);
 	}

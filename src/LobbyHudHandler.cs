@@ -18,18 +18,18 @@ public class LobbyHudHandler : MonoBehaviour {
     public UISprite spriteBonusState;
 
     void Start() {
-        Player.onPlayerExperienceChanged += new Player.EventFloatFloat(OnPlayerExperienceChanged);
-        Player.onPlayerMoneyChanged += new Player.EventFloatFloat(OnPlayerMoneyChanged);
-        Player.onCrystalsCountChanged += new Player.EventIntInt(OnGemsChanged);
-        Player.onExtraMarksCountChanged += new Player.EventExtraMark(OnExtraChanged);
-        Player.onLevelUpdated += new Player.EventInt(OnLevelChanged);
+        Player.onPlayerExperienceChanged += OnPlayerExperienceChanged;
+        Player.onPlayerMoneyChanged += OnPlayerMoneyChanged;
+        Player.onCrystalsCountChanged += OnGemsChanged;
+        Player.onExtraMarksCountChanged += OnExtraChanged;
+        Player.onLevelUpdated += OnLevelChanged;
 
         // The player may not exist yet, or may exist without being loaded. In both cases the
         // labels fill in from onPlayerInited; otherwise they fill in at once.
         if (World.player == null)
-            Player.onPlayerInited += new Player.Event(InitValues);
+            Player.onPlayerInited += InitValues;
         else if (!World.player.isInited)
-            Player.onPlayerInited += new Player.Event(InitValues);
+            Player.onPlayerInited += InitValues;
         else
             InitValues();
     }
@@ -156,11 +156,11 @@ public class LobbyHudHandler : MonoBehaviour {
     /// updates.
     /// </summary>
     void OnDestroy() {
-        Player.onPlayerExperienceChanged -= new Player.EventFloatFloat(OnPlayerExperienceChanged);
-        Player.onPlayerMoneyChanged -= new Player.EventFloatFloat(OnPlayerMoneyChanged);
-        Player.onCrystalsCountChanged -= new Player.EventIntInt(OnGemsChanged);
-        Player.onExtraMarksCountChanged -= new Player.EventExtraMark(OnExtraChanged);
-        Player.onLevelUpdated -= new Player.EventInt(OnLevelChanged);
-        Player.onPlayerInited -= new Player.Event(InitValues);
+        Player.onPlayerExperienceChanged -= OnPlayerExperienceChanged;
+        Player.onPlayerMoneyChanged -= OnPlayerMoneyChanged;
+        Player.onCrystalsCountChanged -= OnGemsChanged;
+        Player.onExtraMarksCountChanged -= OnExtraChanged;
+        Player.onLevelUpdated -= OnLevelChanged;
+        Player.onPlayerInited -= InitValues;
     }
 }

@@ -19,11 +19,11 @@ public class LobbyLocationHandler : MonoBehaviour {
     public EColorLocation colorLocation;
 
     void Awake() {
-        Player.onLastThemeOpened += new Player.EventTheme(OnThemeOpened);
+        Player.onLastThemeOpened += OnThemeOpened;
     }
 
     void OnDestroy() {
-        Player.onLastThemeOpened -= new Player.EventTheme(OnThemeOpened);
+        Player.onLastThemeOpened -= OnThemeOpened;
     }
 
     private void OnThemeOpened(ETheme _theme) {
@@ -89,16 +89,16 @@ public class LobbyLocationHandler : MonoBehaviour {
             case EColorLocation.color1:
                 // The explicit colors apply only to unlocked tiles. Any other colorLocation value
                 // leaves the background unchanged.
-                spriteBgColored.color = (Color32)new Color32(0, 213, 16, 255);
+                spriteBgColored.color = new Color32(0, 213, 16, 255);
                 break;
             case EColorLocation.color2:
-                spriteBgColored.color = (Color32)new Color32(0, 125, 213, 255);
+                spriteBgColored.color = new Color32(0, 125, 213, 255);
                 break;
             case EColorLocation.color3:
-                spriteBgColored.color = (Color32)new Color32(255, 23, 0, 255);
+                spriteBgColored.color = new Color32(255, 23, 0, 255);
                 break;
             case EColorLocation.color4:
-                spriteBgColored.color = (Color32)new Color32(255, 0, 251, 255);
+                spriteBgColored.color = new Color32(255, 0, 251, 255);
                 break;
         }
     }

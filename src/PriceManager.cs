@@ -121,9 +121,7 @@ public class PriceManager {
 	/// price.
 	/// </summary>
 	public float GetCostBySku(string sku) {
-
-		float _cost = 0.99f;
 		if(price.ContainsKey(sku)) return price[sku].cost;
-		return _cost;
+		return 0.99f;
 	}
 }

@@ -22,7 +22,6 @@ public class PromoController : MonoBehaviour {
 			GameObject go = new GameObject("PROMO");
 			DontDestroyOnLoad(go);
 			_instance = go.AddComponent<PromoController>();
-			_instance.button_promo = _button_promo;
 		}
 		
 		_instance.button_promo = _button_promo;

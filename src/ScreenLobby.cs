@@ -22,7 +22,7 @@ public class ScreenLobby:ScreenBase
         UnityEngine.GameObject tex = new UnityEngine.GameObject("Logo");
         tex.transform.parent = this.transform;
         tex.transform.localPosition = new UnityEngine.Vector3(0,286,0);
-        UITexture tGui = tex.AddComponent<UITexture>();
+        tex.AddComponent<UITexture>();
         UITextureDownloader downloader = tex.AddComponent<UITextureDownloader>();
         downloader.transparent = true;
         downloader.use_pixel_perfect = true;     

@@ -74,9 +74,9 @@ public class SpinButtonManager : MonoBehaviour
     private void Update()
     {
         // pressBegin is reset to 0 after firing, so one hold starts auto-spin only once.
-        if (pressBegin != 0 && isPressed == true)
+        if (pressBegin != 0 && isPressed)
         {
-            if (Time.time - pressBegin > pressedTime && isPressed == true)
+            if (Time.time - pressBegin > pressedTime)
             {
                 UISlotController.instance.SetAutoSpinMode(true);
 

@@ -22,7 +22,7 @@ public class UIGamePanelItem : MonoBehaviour
     internal float gameSum = 0f;
 
     private void Start() {
-        UISlotController.OnSpinResultEvent += new UISlotController.EventSpinResult(CollectMoney);
+        UISlotController.OnSpinResultEvent += CollectMoney;
     }
 
     private void CollectMoney(SpinResult spinResult) {
@@ -82,6 +82,6 @@ public class UIGamePanelItem : MonoBehaviour
     private void OnDestroy() {
         // The handler must be removed here; otherwise the static event keeps calling CollectMoney
         // on a destroyed object.
-        UISlotController.OnSpinResultEvent -= new UISlotController.EventSpinResult(CollectMoney);
+        UISlotController.OnSpinResultEvent -= CollectMoney;
     }
 }

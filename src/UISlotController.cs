@@ -467,8 +467,8 @@ public class UISlotController : MonoBehaviour
             if (achievements_count == 0)
             {
                 SetAutoSpinMode(false);
-                theme = ((ETheme)((int)m_player.get_last_theme() - 1)).ToString();
-                achievements_count = 4;
+                theme = (m_player.get_last_theme() - 1).ToString();
+                achievements_count = GameData.ach_per_theme;
             }
             WindowManager.add_window_to_show_list(EGameWindow.wnd_new_achievement, theme + "_museum_art_0" + achievements_count.ToString(), null);
         }

@@ -72,8 +72,7 @@ public class UISpinButton : MonoBehaviour
     {
         if (_collider != null) { _collider.enabled = !_lock; }
 
-        int i = 0;
-        for (i = 0; i < widgets.Length; i++) { widgets[i].color = (_lock) ? Color.gray : Color.white; }           
+        for (int i = 0; i < widgets.Length; i++) { widgets[i].color = (_lock) ? Color.gray : Color.white; }           
     }
     
     private void OnDestroy() 

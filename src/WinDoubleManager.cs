@@ -98,7 +98,7 @@ public class WinDoubleManager : MonoBehaviour
             _newSprite.GetComponent<UISprite>().color = Color.white;
             _newSprite.GetComponent<UISprite>().depth += 10;
             
-            TweenScale scale = TweenScale.Begin(_newSprite, 1.2f, _newSprite.transform.localScale * 4f);
+            TweenScale.Begin(_newSprite, 1.2f, _newSprite.transform.localScale * 4f);
             TweenAlpha alpha = TweenAlpha.Begin(_newSprite, 1.2f, 0.2f);
             alpha.delay = 0.5f;
             Destroy(_newSprite, 1.2f);
@@ -128,7 +128,7 @@ public class WinDoubleManager : MonoBehaviour
  	{
    		// The blink starts on a random colour.
    		int r = UnityEngine.Random.Range(0,2);
-    	blink_value = (r == 1)?true:false;
+    	blink_value = r == 1;
     	this.set_double_color();
  	}
  
@@ -160,7 +160,7 @@ public class WinDoubleManager : MonoBehaviour
    		this.stop();
    		int r = UnityEngine.Random.Range(0,100);
    		// The result is a win for 44 of the 100 values in 0..99, a 44% chance.
-   		win = (r < 44)?true:false;
+   		win = r < 44;
    		blink_value = win; /* show win or loose */
    		this.set_double_color();
    		this.calc_result();
@@ -169,8 +169,7 @@ public class WinDoubleManager : MonoBehaviour
   	private void calc_result()
   	{
     		// The result is read back from the background colour that was just set from the roll.
-    		bool win = (bgSprite.color == win_color)?true:false;
-    		if(win) 
+    		if(bgSprite.color == win_color)
 		{
           this.sart_won();
 		}

@@ -50,8 +50,7 @@ public class Window_BuyCoins : WindowBase
 	    BuyGemsWindowLine[] _buyLines = gridCosts.gameObject.GetComponentsInChildren<BuyGemsWindowLine>(true);
         for( int i=0; i<_buyLines.Length; i++)
         {          
-            BuyGemsWindowLine _buyLine = _buyLines[i].GetComponent<BuyGemsWindowLine>();
-            _buyLine.AnimateBonus();
+            _buyLines[i].AnimateBonus();
         }
 	}
 	

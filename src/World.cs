@@ -76,7 +76,7 @@ public class World : MonoBehaviour
     void Start () 
     {
         player = new PlayerMobile();
-        player.init(new System.EventHandler(this.OnPlayerInited));
+        player.init(OnPlayerInited);
         if (use_facebook)
             StartCoroutine(ChekFBInited());
         
@@ -86,21 +86,21 @@ public class World : MonoBehaviour
     private IEnumerator ChekFBInited() 
     {
         // Waits until either a login or a user appears, checking every half second.
-        while(FacebookManager.isLoggedIn == false &&
-            FacebookManager.hasUser == false)
+        while(!FacebookManager.isLoggedIn &&
+            !FacebookManager.hasUser)
         {
             yield return new WaitForSeconds(0.5f);
         }
 				
         // Replaces the mobile player created in Start with a Facebook one.
         player = new PlayerFacebook();
-        player.init(new System.EventHandler(this.OnPlayerInited));
+        player.init(OnPlayerInited);
         StartCoroutine( ChekPlayerInited() );
     }
 	
     private IEnumerator ChekPlayerInited() 
     {
-        while(player.isInited == false)
+        while(!player.isInited)
         {
             yield return new WaitForSeconds(0.5f);
         }
@@ -190,7 +190,7 @@ public class World : MonoBehaviour
             break;
         }
                     
-        player.init(new System.EventHandler(this.OnPlayerInited));
+        player.init(OnPlayerInited);
     }
 
     private void OnPlayerInited(object sender, System.EventArgs e)
