@@ -137,7 +137,7 @@ public static class GameHost
             tile.AddComponent<BoxCollider>();
             LobbyLocationHandler location = tile.AddComponent<LobbyLocationHandler>();
             location.theme = theme;
-            location.stars = Many<UISprite>(tile, "star", 4);
+            location.stars = Many<UISprite>(tile, "star", GameData.ach_per_theme);
             Wire(location);
         }
         WheelOfFortuneButton wheel = Add<WheelOfFortuneButton>(root, "wheel");

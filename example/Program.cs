@@ -42,10 +42,10 @@ static class Program
         Frames(1f);
         foreach (UIBaraban reel in UISlotController.instance.barabans)
         {
-            List<UIBarabanSprite> shown = new List<UIBarabanSprite>(reel.GetComponentsInChildren<UIBarabanSprite>());
-            shown.RemoveAll(s => Mathf.Abs(s.transform.localPosition.y) > reel.visible_size.y / 2f);
-            shown.Sort((a, b) => b.transform.localPosition.y.CompareTo(a.transform.localPosition.y));
-            Console.WriteLine("  reel {0}: {1}", reel.id, string.Join(" ", shown.ConvertAll(s => s.spriteName)));
+            List<UIBarabanSprite> visible = new List<UIBarabanSprite>(reel.GetComponentsInChildren<UIBarabanSprite>());
+            visible.RemoveAll(s => Mathf.Abs(s.transform.localPosition.y) > reel.visible_size.y / 2f);
+            visible.Sort((a, b) => b.transform.localPosition.y.CompareTo(a.transform.localPosition.y));
+            Console.WriteLine("  reel {0}: {1}", reel.id, string.Join(" ", visible.ConvertAll(s => s.spriteName)));
         }
         Console.WriteLine("  win {0}, coins {1}", Find<WinDoubleManager>().label_win_coins.text, Find<LobbyHudHandler>().labelMoneyCount.text);
         CloseWindows();

@@ -21,7 +21,7 @@ public class ServiceTests : GameTest
         Host.Run(0.5f);
     }
 
-    static GameObject UIRoot()
+    static GameObject ScreenRoot()
     {
         return ScreenManager.get_root().gameObject;
     }
@@ -45,8 +45,8 @@ public class ServiceTests : GameTest
     {
         StartServer().Promos = PROMOS;
         Lobby();
-        GameHost.Child(UIRoot(), "Button (promo)");
-        MainMenuCommands menu = GameHost.Add<MainMenuCommands>(UIRoot(), "menu");
+        GameHost.Child(ScreenRoot(), "Button (promo)");
+        MainMenuCommands menu = GameHost.Add<MainMenuCommands>(ScreenRoot(), "menu");
         Host.Step();
         Assert.Equal(new Vector3(246, 210, -1), GameObject.Find("wheel_timer").GetComponent<WheelOfFortuneButton>().transform.localPosition);
 

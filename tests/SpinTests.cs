@@ -12,7 +12,7 @@ public class SpinTests : GameTest
     [Fact]
     public void Boot()
     {
-        World world = BootGame();
+        BootGame();
 
         Assert.True(World.player.isInited);
         Assert.Equal(GameData.start_coins, World.player.get_monets());
@@ -40,7 +40,7 @@ public class SpinTests : GameTest
         Assert.True(locked && betButton.enabled);
         Assert.Equal(coins - bet + result.GetWonLines().Sum(l => l.score), World.player.get_monets(), 3);
         Assert.Equal(xp + bet, World.player.get_experience(), 3);
-        Assert.Equal(World.player.get_monets(), new OnePF.JSON(PlayerPrefs.GetString("player_state")).ToFloat("monets"), 3);
+        Assert.Equal(World.player.get_monets(), new OnePF.JSON(PlayerPrefs.GetString(PlayerMobile.STATE_KEY)).ToFloat("monets"), 3);
         Assert.False(UISlotController.isPlaying);
     }
 

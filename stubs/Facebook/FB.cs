@@ -149,7 +149,7 @@ public static class FB
         // A loader makes its platform component and is then done.
         void Start()
         {
-            IFacebook platform = fb;
+            _ = fb;
             Destroy(this);
         }
     }

@@ -27,7 +27,7 @@ namespace UnityEngine
         byte[] m_bytes = new byte[0];
         string m_error;
 
-        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url) : this(url, null) { }
 
         public WWW(string url, WWWForm form)
         {
